@@ -1,0 +1,517 @@
+using UnityEngine;
+using System;
+using System.Text;
+
+public class PreferenceManager
+{
+    private static string PREF_TUTORIAL = "PREF_TUTORIAL";
+
+    private static string PREF_GAMEPLAYED = "PREF_GAMEPLAYED";
+
+    private static string PREF_SFX = "PREF_SFX";
+
+    private static string PREF_VIBRATION = "PREF_VIBRATION";
+
+    private static string HIGH_SCORE = "HIGH_SCORE";
+
+    private static string GLOBAL_HIGH_SCORE = "GLOBAL_HIGH_SCORE";
+
+    private static string PREF_CURRENCY = "PREF_CURRENCY";
+
+    private static string PREF_ADS_REMOVED = "PREF_ADS_REMOVED";
+
+    private static string PREF_ADS_REMOVED_CONTINUE = "PREF_ADS_REMOVED_CONTINUE";
+
+    private static string SHURIKEN_STATE = "SHURIKEN_STATE";
+
+    private static string SHURIKEN_CURRENT = "SHURIKEN_CURRENT";
+
+    private static string SHURIKEN_AD_COUNT = "SHURIKEN_AD_COUNT";
+
+    private static string BODY_CURRENT = "BODY_CURRENT";
+
+    private static string PREF_PLAYER_BODY_STATE = "PREF_PLAYER_BODY_STATE";
+
+    private static string PREF_FACEBOOK_LINK = "PREF_FACEBOOK_LINK";
+
+    private static string PREF_INSTAGRAM_LINK = "PREF_INSTAGRAM_LINK";
+
+    private static string PREF_RATEUS_LINK = "PREF_RATEUS_LINK";
+
+    private static string PREF_IsFirstLaunch = "PREF_IsFirstLaunch";
+
+    private static string PREF_LAUNCH_COUNT = "PREF_LAUNCH_COUNT";
+
+    private static string PREF_TOTAL_TIME_SPEND = "PREF_TOTAL_TIME_SPEND";
+
+    private static string PREF_TOTAL_COINS_COLLECTED = "PREF_TOTAL_COINS_COLLECTED";
+
+    private static string PREF_TOTAL_ADS_WATCHED = "PREF_TOTAL_ADS_WATCHED";
+
+    private static string PREF_TOTAL_DEATHS = "PREF_TOTAL_DEATHS";
+
+    private static string PREF_TOTAL_LIFES = "PREF_TOTAL_LIFES";
+
+    private static string PREF_TOTAL_FIREBALLS = "PREF_TOTAL_FIREBALLS";
+
+    private static string PREF_TOTAL_MISSION_UNLOCKED = "PREF_TOTAL_MISSION_UNLOCKED";
+
+    private static string PREF_CURRENT_MISSION = "PREF_CURRENT_MISSION";
+
+    private static string PREF_GAMEPLAYED_COUNT = "PREF_GAMEPLAYED_COUNT";
+
+	private static string PREF_TOTAL_PERKS_UNLOCKED = "PREF_TOTAL_PERKS_UNLOCKED";
+
+	private static string PREF_CURRENT_PERK = "PREF_CURRENT_PERK";
+
+	private static string PREF_CAN_PURCHASE_PERK = "PREF_CAN_PURCHASE_PERK";
+
+	private static string PREF_HEADS_COUNT = "PREF_HEADS_COUNT";
+
+	private static string PREF_COUNT_FOR_LAUNCHES = "PREF_COUNT_FOR_LAUNCHES";
+
+	private static string PREF_COUNT_FOR_SESSIONS = "PREF_COUNT_FOR_SESSIONS";
+
+	private static string PREF_LAST_POD = "PREF_LAST_POD";
+
+	private static string PREF_PLAYER_NAME = "PREF_PLAYER_NAME";
+
+	private static string PREF_DETHROWN_DUE = "PREF_DETHROWN_DUE";
+
+	private static string PREF_BODY_COUNT = "PREF_BODY_COUNT";
+
+	private static string PREF_PERKS_COUNT = "PREF_PERKS_COUNT";
+
+	private static string PREF_MISSION_ONE = "PREF_MISSION_ONE";
+
+	private static string PREF_MISSION_TWO = "PREF_MISSION_TWO";
+
+	private static string PREF_MISSION_THREE = "PREF_MISSION_THREE";
+
+	private static string PREF_MISSION_FOUR = "PREF_MISSION_FOUR";
+
+	private static string PREF_MISSION_FIVE = "PREF_MISSION_FIVE";
+
+	private static string PREF_MISSION_SIX = "PREF_MISSION_SIX";
+
+	private static string PREF_MISSION_SEVEN = "PREF_MISSION_SEVEN";
+
+	private static string PREF_MISSION_EIGHT = "PREF_MISSION_EIGHT";
+
+	private static string PREF_MISSION_NINE = "PREF_MISSION_NINE";
+
+	private static string PREF_MISSION_TEN = "PREF_MISSION_TEN";
+
+	private static string PREF_MISSION_ELEVEN = "PREF_MISSION_ELEVEN";
+
+	private static string PREF_MISSION_TWELVE = "PREF_MISSION_TWELVE";
+
+	private static string PREF_MISSION_THIRTEEN = "PREF_MISSION_THIRTEEN";
+
+	private static string PREF_MISSION_FOURTEEN = "PREF_MISSION_FOURTEEN";
+
+	private static string PREF_MISSION_FIFTEEN = "PREF_MISSION_FIFTEEN";
+
+	private static string PREF_MISSION_SIXTEEN = "PREF_MISSION_SIXTEEN";
+
+	private static string PREF_MISSION_SEVENTEEN = "PREF_MISSION_SEVENTEEN";
+
+	private static string PREF_MISSION_EIGHTEEN = "PREF_MISSION_EIGHTEEN";
+
+	private static string PREF_MISSION_NINTEEN = "PREF_MISSION_NINTEEN";
+
+	private static string PREF_MISSION_TWENTY = "PREF_MISSION_TWENTY";
+
+	private static string PREF_MISSION_TWENTYONE = "PREF_MISSION_TWENTYONE";
+
+	private static string PREF_MISSION_TWENTYTWO = "PREF_MISSION_TWENTYTWO";
+
+	private static string PREF_MISSION_TWENTYTHREE = "PREF_MISSION_TWENTYTHREE";
+
+	private static string PREF_MISSION_TWENTYFOUR = "PREF_MISSION_TWENTYFOUR";
+
+	public static string GetLastTopPlayer
+	{
+		get { return PlayerPrefs.GetString(PREF_LAST_POD, String.Empty); }
+		set { PlayerPrefs.SetString(PREF_LAST_POD, value); }
+	}
+
+	public static string GetPlayerName
+	{
+		get { return PlayerPrefs.GetString(PREF_PLAYER_NAME, String.Empty); }
+		set { PlayerPrefs.SetString(PREF_PLAYER_NAME, value); }
+	}
+
+	public static int GetIfThrownAnimDue
+	{
+		get { return PlayerPrefs.GetInt(PREF_DETHROWN_DUE, 0); }
+		set { PlayerPrefs.SetInt(PREF_DETHROWN_DUE, value); }
+	}
+
+	public static int GetTotalLaunches
+	{
+		get { return PlayerPrefs.GetInt(PREF_COUNT_FOR_LAUNCHES, 0); }
+		set { PlayerPrefs.SetInt(PREF_COUNT_FOR_LAUNCHES, value); }
+	}
+
+	public static int GetTotalSessions
+	{
+		get { return PlayerPrefs.GetInt(PREF_COUNT_FOR_SESSIONS, 0); }
+		set { PlayerPrefs.SetInt(PREF_COUNT_FOR_SESSIONS, value); }
+	}
+
+	public static int GetUnlockedHeads
+	{
+		get { return PlayerPrefs.GetInt(PREF_HEADS_COUNT, 1); }
+		set { PlayerPrefs.SetInt(PREF_HEADS_COUNT, value); }
+	}
+
+	public static int GetUnlockedBodies
+	{
+		get { return PlayerPrefs.GetInt(PREF_BODY_COUNT, 1); }
+		set { PlayerPrefs.SetInt(PREF_BODY_COUNT, value); }
+	}
+
+	public static int GetUnlockedPerks
+	{
+		get { return PlayerPrefs.GetInt(PREF_PERKS_COUNT, 0); }
+		set { PlayerPrefs.SetInt(PREF_PERKS_COUNT, value); }
+	}
+
+	public static int CanPurchasePerk
+	{
+		get { return PlayerPrefs.GetInt(PREF_CAN_PURCHASE_PERK, 0); }
+		set { PlayerPrefs.SetInt(PREF_CAN_PURCHASE_PERK, value); }
+	}
+
+	public static int GetCurrentPerk
+	{
+		get { return PlayerPrefs.GetInt(PREF_CURRENT_PERK, -1); }
+		set { PlayerPrefs.SetInt(PREF_CURRENT_PERK, value); }
+	}
+
+	public static int GetPerksState
+	{
+		get { return PlayerPrefs.GetInt(PREF_TOTAL_PERKS_UNLOCKED, -1); }
+		set { PlayerPrefs.SetInt(PREF_TOTAL_PERKS_UNLOCKED, value); }
+	}
+
+    public static int GetGamePlayedCount
+    {
+        get { return PlayerPrefs.GetInt(PREF_GAMEPLAYED_COUNT, 0); }
+        set { PlayerPrefs.SetInt(PREF_GAMEPLAYED_COUNT, value); }
+    }
+
+	public static int GetCurrentMission
+    {
+        get { return PlayerPrefs.GetInt(PREF_CURRENT_MISSION, 0); }
+		set { PlayerPrefs.SetInt(PREF_CURRENT_MISSION, value); }
+    }
+
+	public static int GetMissionsState
+	{
+		get { return PlayerPrefs.GetInt(PREF_TOTAL_MISSION_UNLOCKED, -1); }
+		set { PlayerPrefs.SetInt(PREF_TOTAL_MISSION_UNLOCKED, value); }
+	}
+
+    public static int GetTotalFireballs
+    {
+        get { return PlayerPrefs.GetInt(PREF_TOTAL_FIREBALLS, 0); }
+        set { PlayerPrefs.SetInt(PREF_TOTAL_FIREBALLS, value); }
+    }
+
+	public static int GetTotalLifes
+    {
+        get { return PlayerPrefs.GetInt(PREF_TOTAL_LIFES, 0); }
+		set { PlayerPrefs.SetInt(PREF_TOTAL_LIFES, value); }
+    }
+
+	public static float GetTotalTimeSpend
+	{
+		get { return PlayerPrefs.GetFloat(PREF_TOTAL_TIME_SPEND, 0); }
+		set { PlayerPrefs.SetFloat(PREF_TOTAL_TIME_SPEND, value); }
+	}
+
+	public static int GetTotalCoinsCollected
+	{
+		get { return PlayerPrefs.GetInt(PREF_TOTAL_COINS_COLLECTED, 0); }
+		set { PlayerPrefs.SetInt(PREF_TOTAL_COINS_COLLECTED, value); }
+	}
+
+	public static int GetTotalAdsWatched
+	{
+		get { return PlayerPrefs.GetInt(PREF_TOTAL_ADS_WATCHED, 0); }
+		set { PlayerPrefs.SetInt(PREF_TOTAL_ADS_WATCHED, value); }
+	}
+
+    public static int GetTotalDeaths
+	{
+		get { return PlayerPrefs.GetInt(PREF_TOTAL_DEATHS, 0); }
+		set { PlayerPrefs.SetInt(PREF_TOTAL_DEATHS, value); }
+	}
+
+	public static int GetTutorialState
+	{
+		get { return PlayerPrefs.GetInt(PREF_TUTORIAL, 1); }
+		set { PlayerPrefs.SetInt(PREF_TUTORIAL, value); }
+	}
+
+	public static string getRewardTime
+	{
+		get { return PlayerPrefs.GetString("sysStringTime", DateTime.Now.ToBinary().ToString()); }
+        set { PlayerPrefs.SetString("sysStringTime", value); }
+	}
+
+	public static int GetGamesPlayed
+    {
+        get { return PlayerPrefs.GetInt(PREF_GAMEPLAYED, 0); }
+        set { PlayerPrefs.SetInt(PREF_GAMEPLAYED, value); }
+    }
+
+
+	public static int GetScore
+	{
+		get { return PlayerPrefs.GetInt(HIGH_SCORE, 0); }
+		set { PlayerPrefs.SetInt(HIGH_SCORE, value); }
+	}
+
+    public static int GlobalHighScore
+    {
+        get { return PlayerPrefs.GetInt(GLOBAL_HIGH_SCORE, 1335); }
+        set { PlayerPrefs.SetInt(GLOBAL_HIGH_SCORE, value); }
+    }
+
+    public static int GetSoundState
+    {
+        get { return PlayerPrefs.GetInt(PREF_SFX, 1); }
+        set { PlayerPrefs.SetInt(PREF_SFX, value); }
+    }
+
+    public static int GetVibrationState
+    {
+        get { return PlayerPrefs.GetInt(PREF_VIBRATION, 1); }
+        set { PlayerPrefs.SetInt(PREF_VIBRATION, value); }
+    }
+
+    public static int GetCurrentHead
+    {
+        get { return PlayerPrefs.GetInt(SHURIKEN_CURRENT, 0); }
+        set { PlayerPrefs.SetInt(SHURIKEN_CURRENT, value); }
+    }
+
+    public static int GetHeadState
+    {
+        get { return PlayerPrefs.GetInt(SHURIKEN_STATE + GameManager.instance.currentItemString, 0); }
+        set { PlayerPrefs.SetInt(SHURIKEN_STATE + GameManager.instance.currentItemString, value); }
+    }
+
+    public static int GetCurrentBodyMesh
+    {
+        get { return PlayerPrefs.GetInt(BODY_CURRENT, 0); }
+		set { PlayerPrefs.SetInt(BODY_CURRENT, value); }
+    }
+
+	public static int GetBodyMeshState
+    {
+		get { return PlayerPrefs.GetInt(PREF_PLAYER_BODY_STATE + GameManager.instance.currentItemString, 0); }
+        set { PlayerPrefs.SetInt(PREF_PLAYER_BODY_STATE + GameManager.instance.currentItemString, value); }
+    }
+
+    public static int GetShurikenAdCount
+    {
+        get { return PlayerPrefs.GetInt(SHURIKEN_AD_COUNT + GameManager.instance.currentItemString, 0); }
+        set { PlayerPrefs.SetInt(SHURIKEN_AD_COUNT + GameManager.instance.currentItemString, value); }
+    }
+
+    public static int GetCurrency
+    {
+        get { return PlayerPrefs.GetInt(PREF_CURRENCY, 0); }
+        set { PlayerPrefs.SetInt(PREF_CURRENCY, value); }
+    }
+
+    public static int AdsRemoved
+    {
+        get { return PlayerPrefs.GetInt(PREF_ADS_REMOVED, 0); }
+        set { PlayerPrefs.SetInt(PREF_ADS_REMOVED, value); }
+    }
+
+    public static int AdsRemovedContinue
+    {
+        get { return PlayerPrefs.GetInt(PREF_ADS_REMOVED_CONTINUE, 0); }
+        set { PlayerPrefs.SetInt(PREF_ADS_REMOVED_CONTINUE, value); }
+    }
+
+	//Social
+	public static int GetFackBoookState
+    {
+        get { return PlayerPrefs.GetInt(PREF_FACEBOOK_LINK, 0); }
+        set { PlayerPrefs.SetInt(PREF_FACEBOOK_LINK, value); }
+    }
+
+	public static int GetInstagramState
+    {
+        get { return PlayerPrefs.GetInt(PREF_INSTAGRAM_LINK, 0); }
+        set { PlayerPrefs.SetInt(PREF_INSTAGRAM_LINK, value); }
+    }
+
+	public static int GetRateUSState
+    {
+        get { return PlayerPrefs.GetInt(PREF_RATEUS_LINK, 0); }
+        set { PlayerPrefs.SetInt(PREF_RATEUS_LINK, value); }
+    }
+	//Ends
+
+    //Launch Count
+    public static int CurrentGameLaunch
+    {
+        get { return PlayerPrefs.GetInt(PREF_LAUNCH_COUNT, 1); }
+        set { PlayerPrefs.SetInt(PREF_LAUNCH_COUNT, value); }
+    }
+
+	//Missions
+
+	public static int GetMissionOne
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_ONE, 2); }
+        set { PlayerPrefs.SetInt(PREF_MISSION_ONE, value); }
+    }
+
+    public static int GetMissionTwo
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_TWO, 0); }
+        set { PlayerPrefs.SetInt(PREF_MISSION_TWO, value); }
+    }
+
+	public static int GetMissionThree
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_THREE, 0); }
+        set { PlayerPrefs.SetInt(PREF_MISSION_THREE, value); }
+    }
+
+	public static int GetMissionFour
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_FOUR, 0); }
+		set { PlayerPrefs.SetInt(PREF_MISSION_FOUR, value); }
+    }	
+
+    public static int GetMissionFive
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_FIVE, 0); }
+		set { PlayerPrefs.SetInt(PREF_MISSION_FIVE, value); }
+    }
+
+	public static int GetMissionSix
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_SIX, 0); }
+        set { PlayerPrefs.SetInt(PREF_MISSION_SIX, value); }
+    }
+
+	public static int GetMissionSeven
+	{
+		get { return PlayerPrefs.GetInt(PREF_MISSION_SEVEN, 0); }
+		set { PlayerPrefs.SetInt(PREF_MISSION_SEVEN, value); }
+	}
+
+	public static int GetMissionEight
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_EIGHT, 0); }
+		set { PlayerPrefs.SetInt(PREF_MISSION_EIGHT, value); }
+    }
+
+	public static int GetMissionNine
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_NINE, 0); }
+		set { PlayerPrefs.SetInt(PREF_MISSION_NINE, value); }
+    }
+
+	public static int GetMissionTen
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_TEN, 0); }
+		set { PlayerPrefs.SetInt(PREF_MISSION_TEN, value); }
+    }
+
+	public static int GetMissionEleven
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_ELEVEN, 0); }
+        set { PlayerPrefs.SetInt(PREF_MISSION_ELEVEN, value); }
+    }
+
+	public static int GetMissionTwelve
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_TWELVE, 0); }
+        set { PlayerPrefs.SetInt(PREF_MISSION_TWELVE, value); }
+    }
+
+	public static int GetMissionThirteen
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_THIRTEEN, 0); }
+        set { PlayerPrefs.SetInt(PREF_MISSION_THIRTEEN, value); }
+    }
+
+	public static int GetMissionFourteen
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_FOURTEEN, 0); }
+        set { PlayerPrefs.SetInt(PREF_MISSION_FOURTEEN, value); }
+    }
+
+	public static int GetMissionFifteen
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_FIFTEEN, 0); }
+        set { PlayerPrefs.SetInt(PREF_MISSION_FIFTEEN, value); }
+    }
+
+	public static int GetMissionSixteen
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_SIXTEEN, 0); }
+        set { PlayerPrefs.SetInt(PREF_MISSION_SIXTEEN, value); }
+    }
+
+	public static int GetMissionSeventeen
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_SEVENTEEN, 0); }
+        set { PlayerPrefs.SetInt(PREF_MISSION_SEVENTEEN, value); }
+    }
+
+	public static int GetMissionEighteen
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_EIGHTEEN, 0); }
+        set { PlayerPrefs.SetInt(PREF_MISSION_EIGHTEEN, value); }
+    }
+
+	public static int GetMissionNinteen
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_NINTEEN, 0); }
+        set { PlayerPrefs.SetInt(PREF_MISSION_NINTEEN, value); }
+    }
+
+	public static int GetMissionTwenty
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_TWENTY, 0); }
+        set { PlayerPrefs.SetInt(PREF_MISSION_TWENTY, value); }
+    }
+
+	public static int GetMissionTwentyOne
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_TWENTYONE, 0); }
+        set { PlayerPrefs.SetInt(PREF_MISSION_TWENTYONE, value); }
+    }
+
+	public static int GetMissionTwentyTwo
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_TWENTYTWO, 0); }
+        set { PlayerPrefs.SetInt(PREF_MISSION_TWENTYTWO, value); }
+    }
+
+	public static int GetMissionTwentyThree
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_TWENTYTHREE, 0); }
+        set { PlayerPrefs.SetInt(PREF_MISSION_TWENTYTHREE, value); }
+    }
+
+	public static int GetMissionTwentyFour
+    {
+        get { return PlayerPrefs.GetInt(PREF_MISSION_TWENTYFOUR, 0); }
+        set { PlayerPrefs.SetInt(PREF_MISSION_TWENTYFOUR, value); }
+    }
+	//Missions Ends
+}
