@@ -23,7 +23,7 @@ public class CrossPromoButton : MonoBehaviour
         // result is the app id passed to the store.
         string[] LinkParts = ReferenceManager.instance.remoteSettingsManager._RemoteSettings[2].value[ReferenceManager.instance.remoteSettingsManager.currentIndex].Split('/');
         LinkParts = LinkParts[LinkParts.Length - 1].Split('=');
-        Singleton<AppstoreHandler>.Instance.openAppInStore(LinkParts[LinkParts.Length - 1]);
+        MonoBehaviourSingleton<AppstoreHandler>.Instance.openAppInStore(LinkParts[LinkParts.Length - 1]);
         onClose(false);
         GAManager.instance.DesignEvent("Mainmenu:CP:Click");
     }

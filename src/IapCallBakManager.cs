@@ -33,7 +33,7 @@ public class IapCallBakManager : MonoBehaviour
     }
     public void OnIAP_4()
     {
-        ReferenceManager.instance.heartsManager.AddToHearts(Constants.NumberOfLivesRewardedOneRemoveAds);
+        ReferenceManager.instance.heartsManager.AddToHearts(Constants.LifeCounterForStore);
         ShowPopup(Constants.LifeCounterForStore + " Lives");
     }
 

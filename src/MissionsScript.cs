@@ -196,6 +196,7 @@ public class MissionsScript : MonoBehaviour
             if (PreferenceManager.GetMissionEleven == Constants.Locked)
             {
                 LockedMissions.Add(Missions[PreferenceManager.GetMissionEleven]);
+                LockedMissionNumber.Add(missionNumber);
             }
         }
         else if (missionNumber == 11)

@@ -67,6 +67,7 @@ public class PlayerOfTheDayUI : MonoBehaviour
 
     void PlayAnimation()
     {
+        anim.Play("Dethroned");
     }
 
     public void ChangeNameNow()

@@ -305,6 +305,36 @@ public class UIManager : MonoBehaviour
     {
         MissionsScript missions = ReferenceManager.instance.uiManager.PanelsRerefences["Missions"].GetComponent<MissionsScript>();
 
+        if (PreferenceManager.GetCurrentMission == Constants.CollectTenCoins)
+        {
+            missions.CollectCoinsStatus(10, Constants.CollectTenCoins);
+        }
+
+        if (PreferenceManager.GetCurrentMission == Constants.CollectTwentyCoins)
+        {
+            missions.CollectCoinsStatus(20, Constants.CollectTwentyCoins);
+        }
+
+        if (PreferenceManager.GetCurrentMission == Constants.CollectFourtyCoins)
+        {
+            missions.CollectCoinsStatus(40, Constants.CollectFourtyCoins);
+        }
+
+        if (PreferenceManager.GetCurrentMission == Constants.CollectSixtyCoins)
+        {
+            missions.CollectCoinsStatus(60, Constants.CollectSixtyCoins);
+        }
+
+        if (PreferenceManager.GetCurrentMission == Constants.CollectHundredCoins)
+        {
+            missions.CollectCoinsStatus(100, Constants.CollectHundredCoins);
+        }
+
+        if (PreferenceManager.GetCurrentMission == Constants.CollectOneFiftyCoins)
+        {
+            missions.CollectCoinsStatus(150, Constants.CollectOneFiftyCoins);
+        }
+
         if (PreferenceManager.GetCurrentMission == Constants.PlayFiveTimes)
         {
             PreferenceManager.GetGamePlayedCount += 1;
