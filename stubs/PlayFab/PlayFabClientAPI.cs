@@ -15,11 +15,9 @@ namespace PlayFab
         // Statistic name -> PlayFabId -> the last value posted.
         static Dictionary<string, Dictionary<string, int>> statistics = new Dictionary<string, Dictionary<string, int>>();
         static string loggedInId;
-        static List<Action> nextFrame = new List<Action>();
 
         static PlayFabClientAPI()
         {
-            PlayerLoop.Tick += RunNextFrame;
             PlayerLoop.Cleared += Clear;
         }
 
@@ -75,7 +73,7 @@ namespace PlayFab
         // Answers on the next frame: an error while offline, or without a login when one is needed.
         static void Answer(Action<PlayFabError> errorCallback, bool needsLogin, Action answer)
         {
-            nextFrame.Add(() =>
+            PlayerLoop.Later(() =>
             {
                 if (!PlayerLoop.Online)
                 {
@@ -92,30 +90,12 @@ namespace PlayFab
             });
         }
 
-        static void RunNextFrame()
-        {
-            List<Action> due = nextFrame;
-            nextFrame = new List<Action>();
-            foreach (Action action in due)
-            {
-                // As in Unity, a callback that throws is logged and the others still run.
-                try
-                {
-                    action();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
-        }
 
         static void Clear()
         {
             accounts.Clear();
             statistics.Clear();
             loggedInId = null;
-            nextFrame.Clear();
         }
     }
 

@@ -6,18 +6,10 @@ namespace UnityEngine.Purchasing
 {
     public static class UnityPurchasing
     {
-        static List<Action> nextFrame = new List<Action>();
-
-        static UnityPurchasing()
-        {
-            PlayerLoop.Tick += RunNextFrame;
-            PlayerLoop.Cleared += nextFrame.Clear;
-        }
-
         // Reports the configured products on the next frame; without a store their prices are empty.
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            Later(() =>
+            PlayerLoop.Later(() =>
             {
                 Console.WriteLine("[Unity IAP] initialized with " + builder.products.Count + " products");
                 StoreController store = new StoreController(listener, builder.products);
@@ -25,28 +17,7 @@ namespace UnityEngine.Purchasing
             });
         }
 
-        internal static void Later(Action action)
-        {
-            nextFrame.Add(action);
-        }
 
-        static void RunNextFrame()
-        {
-            List<Action> due = nextFrame;
-            nextFrame = new List<Action>();
-            foreach (Action action in due)
-            {
-                // As in Unity, a callback that throws is logged and the others still run.
-                try
-                {
-                    action();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
-        }
     }
 
     public class StandardPurchasingModule
@@ -124,7 +95,7 @@ namespace UnityEngine.Purchasing
 
         public void InitiatePurchase(string productId)
         {
-            UnityPurchasing.Later(() =>
+            PlayerLoop.Later(() =>
             {
                 Product product = products.WithID(productId);
                 if (StandardPurchasingModule.ApprovePurchases)
@@ -147,7 +118,7 @@ namespace UnityEngine.Purchasing
 
         public void RestoreTransactions(Action<bool> callback)
         {
-            UnityPurchasing.Later(() =>
+            PlayerLoop.Later(() =>
             {
                 Console.WriteLine("[Unity IAP] restore: no purchases to restore");
                 callback(true);

@@ -9,7 +9,6 @@ namespace Tapdaq
     {
         // Loaded ads not yet shown, keyed "adType:tag".
         static HashSet<string> loaded = new HashSet<string>();
-        static List<Action> nextFrame = new List<Action>();
         static bool bannerReady;
 
         // Not Tapdaq API: for the host, which shows whether the banner is up.
@@ -17,20 +16,19 @@ namespace Tapdaq
 
         static AdManager()
         {
-            PlayerLoop.Tick += RunNextFrame;
             PlayerLoop.Cleared += Clear;
         }
 
         public static void Init()
         {
             Console.WriteLine("[Tapdaq] init");
-            Later(TDCallbacks.OnConfigLoaded);
+            PlayerLoop.Later(TDCallbacks.OnConfigLoaded);
         }
 
         public static void InitWithConsent(bool isConsentGiven)
         {
             Console.WriteLine("[Tapdaq] init with consent " + isConsentGiven);
-            Later(TDCallbacks.OnConfigLoaded);
+            PlayerLoop.Later(TDCallbacks.OnConfigLoaded);
         }
 
         public static void LoadInterstitial(string tag)
@@ -115,7 +113,7 @@ namespace Tapdaq
         public static void RequestBanner(TDMBannerSize size)
         {
             Console.WriteLine("[Tapdaq] banner requested: " + size);
-            Later(() =>
+            PlayerLoop.Later(() =>
             {
                 bannerReady = PlayerLoop.Online;
                 Console.WriteLine("[Tapdaq] banner " + (bannerReady ? "loaded" : "not available"));
@@ -169,14 +167,10 @@ namespace Tapdaq
             Console.WriteLine("[Tapdaq] age restricted user: " + isAgeRestricted);
         }
 
-        internal static void Later(Action action)
-        {
-            nextFrame.Add(action);
-        }
 
         static void Load(string adType, string tag)
         {
-            Later(() =>
+            PlayerLoop.Later(() =>
             {
                 if (PlayerLoop.Online)
                 {
@@ -199,7 +193,7 @@ namespace Tapdaq
                 return;
             }
             Console.WriteLine("[Tapdaq] showing " + name + " '" + tag + "'");
-            Later(() =>
+            PlayerLoop.Later(() =>
             {
                 if (adType == "REWARD_AD")
                 {
@@ -209,28 +203,10 @@ namespace Tapdaq
             });
         }
 
-        static void RunNextFrame()
-        {
-            List<Action> due = nextFrame;
-            nextFrame = new List<Action>();
-            foreach (Action action in due)
-            {
-                // As in Unity, a callback that throws is logged and the others still run.
-                try
-                {
-                    action();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
-        }
 
         static void Clear()
         {
             loaded.Clear();
-            nextFrame.Clear();
             bannerReady = false;
             IsBannerShowing = false;
         }

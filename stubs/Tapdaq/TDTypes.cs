@@ -45,7 +45,7 @@ namespace Tapdaq
         // The image "downloads" by the next frame: a blank texture of the ad's size.
         public void LoadTexture(Action<TDNativeAd> onLoaded)
         {
-            AdManager.Later(() =>
+            PlayerLoop.Later(() =>
             {
                 Vector2 size = type.ToVector2();
                 texture = new Texture2D((int)size.x, (int)size.y);

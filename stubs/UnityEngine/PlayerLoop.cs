@@ -16,6 +16,7 @@ namespace UnityEngine
         static List<(MonoBehaviour target, string method, float due)> invokes = new List<(MonoBehaviour, string, float)>();
         static List<Coroutine> coroutines = new List<Coroutine>();
         static List<(Object target, float due)> destroys = new List<(Object, float)>();
+        static List<Action> later = new List<Action>();
         static bool loaded;
         internal static bool suspended;
 
@@ -34,7 +35,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
-            objects.Clear(); behaviours.Clear(); startQueue.Clear(); invokes.Clear(); coroutines.Clear(); destroys.Clear();
+            objects.Clear(); later.Clear(); behaviours.Clear(); startQueue.Clear(); invokes.Clear(); coroutines.Clear(); destroys.Clear();
             Physics.Clear();
             loaded = false;
             Online = true;
@@ -64,6 +65,7 @@ namespace UnityEngine
         public static void Step(float frameSeconds)
         {
             Time.Advance(frameSeconds);
+            RunLater();
             foreach (var b in startQueue.ToArray())
             {
                 if (b.destroyed) { startQueue.Remove(b); continue; }
@@ -86,6 +88,20 @@ namespace UnityEngine
         public static void Run(float seconds, float frameSeconds)
         {
             for (float t = 0; t < seconds - 1e-4f; t += frameSeconds) Step(frameSeconds);
+        }
+
+        /// <summary>For stand-ins of network services: runs the action at the start of the next frame, as their answers come.</summary>
+        public static void Later(Action action) { later.Add(action); }
+
+        static void RunLater()
+        {
+            var due = later;
+            later = new List<Action>();
+            foreach (var action in due)
+            {
+                try { action(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
         }
 
         internal static bool Live(GameObject go) { return loaded && !suspended && !go.destroyed && !go.IsPrefab; }

@@ -123,15 +123,10 @@ namespace UnityEngine
     {
         public delegate void UpdatedEventHandler();
         public static event UpdatedEventHandler Updated;
-        static bool pending;
 
-        static RemoteSettings()
-        {
-            PlayerLoop.Tick += () => { if (pending) { pending = false; Updated?.Invoke(); } };
-            PlayerLoop.Cleared += () => { pending = false; Updated = null; };
-        }
+        static RemoteSettings() { PlayerLoop.Cleared += () => Updated = null; }
 
-        public static void ForceUpdate() { if (PlayerLoop.Online) pending = true; }
+        public static void ForceUpdate() { if (PlayerLoop.Online) PlayerLoop.Later(() => Updated?.Invoke()); }
 
         static string Get(string key)
         {
