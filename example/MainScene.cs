@@ -129,7 +129,8 @@ public static class MainScene
         ui.splash = Obj("Splash", canvas.transform);
         Label(ui.splash.transform, "SplashTitle", "LAVA HERO");
         ui.AdPanelFull = BuildCrossPromo();
-        ui.LeaderBoardPanel = Panel<HudElements>("LeaderBoard").gameObject;
+        // Panels whose close buttons the scene wires straight to GameObject.SetActive(false).
+        ui.LeaderBoardPanel = PlayerLoop.MakePrefab(Obj("LeaderBoard"));
         Label(ui.LeaderBoardPanel.transform, "Title", "LEADERBOARD");
         ui.Panels = new List<GameObject>
         {
@@ -163,6 +164,8 @@ public static class MainScene
         menu.dailyRewardMainMenu = DailyReward(menu.transform, true);
         menu.listForNormalPlayer = new[] { Obj("NormalPlayerLook", menu.transform) };
         menu.listForPlayerOfTheDay = new[] { Obj("PlayerOfTheDayLook", menu.transform, false) };
+        Label(menu.listForPlayerOfTheDay[0].transform, "Crown", "PLAYER OF THE DAY");
+        Hints(menu.buyItemsText, menu.missionsText);
         var pod = Sub<PlayerOfTheDayUI>(menu.transform, "PlayerOfTheDay");
         pod.anim = Add<Animator>(pod.gameObject);
         pod.anim.clips.Add(AnimClip("Idle", 1f, true));
@@ -192,6 +195,13 @@ public static class MainScene
         return hud.gameObject;
     }
 
+    // The hint popups' texts, so that they show on screen when they come up.
+    static void Hints(GameObject buyItems, GameObject missions)
+    {
+        Label(buyItems.transform, "BuyItemsHint", "NEW HEADS AND BODIES IN THE SHOP!");
+        Label(missions.transform, "MissionsHint", "COMPLETE MISSIONS FOR GEMS!");
+    }
+
     static GameObject BuildLooseScreen()
     {
         var lose = Panel<LooseScreen>("LooseScreen");
@@ -201,6 +211,7 @@ public static class MainScene
         lose.dailyRewardLooseScreen = DailyReward(lose.transform, false);
         Add<Button>(lose.NativeAdImage.gameObject);
         lose.ContinueText.SetActive(true);
+        Hints(lose.buyItemsText, lose.missionsText);
         lose.ContScoreText.transform.SetParent(lose.ContinueScreen.transform, false);
         lose.contTimeText.transform.SetParent(lose.ContinueScreen.transform, false);
         lose.ScoreText.transform.SetParent(lose.ReplayScreen.transform, false);
@@ -228,6 +239,9 @@ public static class MainScene
     {
         var social = Sub<SocialButtonScript>(parent, name);
         social.Bar.SetActive(true);
+        // The bar holds the gem reward, so it goes once the gems are paid.
+        social.GemsText.transform.SetParent(social.Bar.transform, false);
+        social.GemImage.transform.SetParent(social.Bar.transform, false);
         social.isFacebook = name.StartsWith("Facebook");
         social.isInstagram = name.StartsWith("Instagram");
         social.isRateUs = name.StartsWith("RateUs");
@@ -335,9 +349,9 @@ public static class MainScene
 
     static GameObject BuildRemoveAds()
     {
-        var panel = Panel<HudElements>("RemoveAds");
+        var panel = PlayerLoop.MakePrefab(Obj("RemoveAds"));
         Label(panel.transform, "Offer", "REMOVE ADS AND GET " + Constants.NumberOfLivesRewardedOneRemoveAds + " LIVES");
-        return panel.gameObject;
+        return panel;
     }
 
     static GameObject BuildMissionNotifier()
@@ -450,7 +464,7 @@ public static class MainScene
     static void Blocker(Transform parent)
     {
         var blocker = Obj("Blocker", parent, true, 0, 1);
-        Add<ObstacleHit>(blocker);
+        Add<ObstacleHit>(blocker).CanEffectPlayer = true;
         Add<BoxCollider>(blocker).size = new Vector3(1, 2, 4);
     }
 

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// This is a test screen. Each button calls the ads manager directly with a fixed placement index:
-/// 0 for video, 1 for static, 2 for rewarded.
+/// This is a test screen. Each button calls the ads manager directly with its placement index in
+/// Constants' order: 0 for static, 1 for video, 2 for rewarded.
 /// </summary>
 public class AdDemo : MonoBehaviour
 {
@@ -21,11 +21,11 @@ public class AdDemo : MonoBehaviour
     }
     public void showInterstitial()
     {
-        adsManager.ShowVideoInterstitial(0);
+        adsManager.ShowVideoInterstitial(Constants.AdVideoPlacementIndex);
     }
     public void showStaticInterstitial()
     {
-        adsManager.ShowStaticInterstitial(1);
+        adsManager.ShowStaticInterstitial(Constants.AdStaticPlacementIndex);
     }
     public void ShowRewardedVideo()
     {

@@ -65,7 +65,8 @@ public class LoginManager : MonoBehaviour
 
     /// <summary>
     /// An empty board has no top player, so nothing is raised then. The last top player is stored
-    /// after the listeners ran, so PlayerOfTheDayUI still compares against the previous one.
+    /// after the listeners ran, so PlayerOfTheDayUI still compares against the previous one, and
+    /// only when the menu's listeners got it, so a top player no one was shown is not kept as seen.
     /// </summary>
     void OnLeaderboard(GetLeaderboardResult result)
     {
@@ -87,8 +88,8 @@ public class LoginManager : MonoBehaviour
         if (OnTopPlayerRecieved != null)
         {
             OnTopPlayerRecieved();
+            PreferenceManager.GetLastTopPlayer = top.PlayFabId;
         }
-        PreferenceManager.GetLastTopPlayer = top.PlayFabId;
     }
 
     void OnPlayFabError(PlayFabError error)

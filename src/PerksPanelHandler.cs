@@ -122,13 +122,13 @@ public class PerksPanelHandler : MonoBehaviour
     }
     /// <summary>
     /// Spends Constants.RandomPerkValue on a random perk. It does nothing while a purchase is
-    /// pending. The integer Random.Range excludes its maximum, so any index in Perks can be drawn.
+    /// pending. The last tile in Perks is the random tile itself, so it is left out of the draw.
     /// </summary>
     public void OnBuyRandom(GameObject notEnoughMessage)
     {
         if (PreferenceManager.CanPurchasePerk == 0)
         {
-            int RandomPerkIndex = Random.Range(0, Perks.Length);
+            int RandomPerkIndex = Random.Range(0, Perks.Length - 1);
             if (ReferenceManager.instance.currencyManager.GetCurrentCurrency() >= Constants.RandomPerkValue)
             {
                 if (PreferenceManager.GetUnlockedPerks < 9)

@@ -37,14 +37,15 @@ public abstract class GameTest : IDisposable
         Host.Wait(4f);
     }
 
-    /// <summary>Runs, tapping once for each obstacle that comes into target, until the time is up or the run ends.</summary>
+    /// <summary>Runs, tapping once for each obstacle that comes into target (the tutorial obstacle too), until the time is up or the run ends.</summary>
     protected static void RunTapping(float seconds)
     {
         Obstacle tapped = null;
         for (float t = 0; t < seconds && GameManager.instance.isGameRunning; t += Host.FrameSeconds)
         {
             var target = GameManager.instance.currentObstacleInTarget;
-            if (target != null && target != tapped) { tapped = target; Host.Tap(); }
+            if (GameManager.instance.isTutorialObstacle && !ReferenceManager.instance.utilityRefrences.tutorialObstacle.isMoved) Host.Tap();
+            else if (target != null && target != tapped) { tapped = target; Host.Tap(); }
             else PlayerLoop.Step(Host.FrameSeconds);
         }
     }

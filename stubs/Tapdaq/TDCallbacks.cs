@@ -12,6 +12,20 @@ namespace Tapdaq
         public static event Action<TDAdEvent> AdClosed;
         public static event Action<TDVideoReward> RewardVideoValidated;
 
+        // A fresh scene starts with no listeners: the old scene's AdsManager never got OnDisable.
+        static TDCallbacks()
+        {
+            UnityEngine.PlayerLoop.Cleared += () =>
+            {
+                TapdaqConfigLoaded = null;
+                TapdaqConfigFailedToLoad = null;
+                AdAvailable = null;
+                AdNotAvailable = null;
+                AdClosed = null;
+                RewardVideoValidated = null;
+            };
+        }
+
         internal static void OnConfigLoaded()
         {
             TapdaqConfigLoaded?.Invoke();

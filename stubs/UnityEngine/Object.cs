@@ -58,7 +58,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool isActive = true;
-        internal bool prefab;
+        internal bool prefab, changing;
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; private set; }
@@ -82,6 +82,7 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (value == isActive) return;
+            if (changing) { Debug.LogError("GameObject is already being activated or deactivated."); return; }
             bool was = activeInHierarchy;
             isActive = value;
             if (was != activeInHierarchy) PlayerLoop.ActiveChanged(this, !was);

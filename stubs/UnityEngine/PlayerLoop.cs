@@ -160,14 +160,18 @@ namespace UnityEngine
         static void Activate(Transform t)
         {
             if (!t.gameObject.isActive) return;
+            t.gameObject.changing = true;
             foreach (var b in t.gameObject.components.OfType<Behaviour>().ToArray()) if (!b.destroyed) Wake(b);
+            t.gameObject.changing = false;
             foreach (var child in t.children.ToArray()) Activate(child);
         }
 
         static void Deactivate(Transform t)
         {
             if (!t.gameObject.isActive) return;
+            t.gameObject.changing = true;
             foreach (var b in t.gameObject.components.OfType<Behaviour>().ToArray()) Sleep(b);
+            t.gameObject.changing = false;
             coroutines.RemoveAll(c => c.owner.owner == t.gameObject);
             foreach (var child in t.children.ToArray()) Deactivate(child);
         }
@@ -210,7 +214,7 @@ namespace UnityEngine
             while (true)
             {
                 var due = invokes.Where(i => i.due <= Time.time + 1e-5f).OrderBy(i => i.due).FirstOrDefault();
-                if (due.target == null) return;
+                if ((object)due.target == null) return;
                 invokes.Remove(due);
                 if (due.target.destroyed) continue;
                 var method = Messages.Find(due.target.GetType(), due.method);
