@@ -102,7 +102,7 @@ public static class Host
         foreach (var panel in panels)
         {
             var texts = panel.GetComponentsInChildren<Text>().Where(t => t.text != "").Select(t => t.name + ": \"" + t.text + "\"");
-            var images = panel.GetComponentsInChildren<Image>().Where(i => i.enabled && i.sprite != null).Select(i => i.name + "=" + i.sprite.name);
+            var images = panel.GetComponentsInChildren<Image>().Where(i => i.enabled && i.sprite != null).Select(i => i.transform.parent.name + "/" + i.name + "=" + i.sprite.name);
             text.AppendLine("  " + panel.name.Replace("(Clone)", "") + ": " + string.Join(" | ", texts));
             if (images.Any()) text.AppendLine("    images: " + string.Join(", ", images));
         }
