@@ -138,7 +138,7 @@ public class MenuTests : GameTest
         Assert.Equal(0, PreferenceManager.GetSoundState + PreferenceManager.GetVibrationState + PreferenceManager.GetTutorialState);
         Click("Settings", "OnBackButton");
         Click("MainMenu", "OnSettingsButton");
-        Assert.Contains("VibrateImageBG=OFF, SoundImageBG=OFF, TutorialImageBG=OFF", Host.Screen());
+        Assert.Contains("SettingsPanel/VibrateImageBG=OFF, SettingsPanel/SoundImageBG=OFF, SettingsPanel/TutorialImageBG=OFF", Host.Screen());
         Click("Settings", "OnSoundButton");
         Assert.True(music.isPlaying);
         Assert.Contains("SoundImageBG=On", Host.Screen());
