@@ -8,8 +8,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public bool isKinematic;
-        public bool useGravity;
     }
 
     public class Collider : Component
@@ -67,7 +65,7 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             foreach (var body in bodies.ToArray())
-                if (!body.destroyed && !body.isKinematic && body.gameObject.activeInHierarchy && !body.gameObject.IsPrefab)
+                if (!body.destroyed && body.gameObject.activeInHierarchy && !body.gameObject.IsPrefab)
                     body.transform.position += body.velocity * dt;
             var now = new HashSet<(Collider, Collider)>();
             foreach (var body in bodies.ToArray())
@@ -154,8 +152,6 @@ namespace UnityEngine
         public Material(Material source) { name = source.name; properties = new Dictionary<string, object>(source.properties); }
         public void SetTexture(string property, Texture value) { properties[property] = value; }
         public void SetFloat(string property, float value) { properties[property] = value; }
-        public Texture GetTexture(string property) { return properties.TryGetValue(property, out var v) ? v as Texture : null; }
-        public float GetFloat(string property) { return properties.TryGetValue(property, out var v) && v is float f ? f : 0f; }
     }
 
     public class Renderer : Component
@@ -251,7 +247,6 @@ namespace UnityEngine
         int nextEvent;
 
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out var v) && v; }
         public void SetTrigger(string name) { Play(name); }
         public void Play(string stateName)
         {

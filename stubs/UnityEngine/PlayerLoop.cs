@@ -200,14 +200,6 @@ namespace UnityEngine
         // Invoke
 
         internal static void AddInvoke(MonoBehaviour target, string method, float delay) { invokes.Add((target, method, Time.time + delay)); }
-        internal static void CancelInvokes(MonoBehaviour target, string method)
-        {
-            invokes.RemoveAll(i => i.target == (object)target && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invokes.Any(i => i.target == (object)target && i.method == method);
-        }
 
         static void RunInvokes()
         {
@@ -263,7 +255,6 @@ namespace UnityEngine
                 c.resumeAt = current is WaitForSeconds w ? Time.time + w.seconds : Time.time + 1e-4f;
                 return;
             }
-            c.done = true;
             coroutines.Remove(c);
         }
 

@@ -36,7 +36,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
     }
@@ -96,8 +95,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { values[key] = value.ToString(CultureInfo.InvariantCulture); }
         public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out var v) ? v : defaultValue; }
         public static void SetString(string key, string value) { values[key] = value; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteAll() { values.Clear(); }
 
         public static void Save()
         {
@@ -135,7 +132,6 @@ namespace UnityEngine
         }
         public static string GetString(string key, string defaultValue = "") { return Get(key) ?? defaultValue; }
         public static int GetInt(string key, int defaultValue = 0) { return int.TryParse(Get(key), out var i) ? i : defaultValue; }
-        public static bool GetBool(string key, bool defaultValue = false) { return bool.TryParse(Get(key), out var b) ? b : defaultValue; }
     }
 }
 

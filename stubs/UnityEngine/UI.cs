@@ -88,7 +88,6 @@ namespace UnityEngine.UI
         public RectTransform content;
         public RectTransform viewport;
         public float verticalNormalizedPosition;
-        public float horizontalNormalizedPosition;
     }
 
     public class Canvas : Behaviour { }
