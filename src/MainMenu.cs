@@ -49,6 +49,7 @@ public class MainMenu : MonoBehaviour
         // Start runs once per object lifetime, so this counts launches. OnEnable, which runs on
         // every return to the menu, counts sessions.
         PreferenceManager.GetTotalLaunches++;
+        PreferenceManager.CurrentGameLaunch++;
     }
 
     void SetTutorialToggleState()

@@ -137,11 +137,12 @@ public class PlayerScript : MonoBehaviour
         {
             GameManager.instance.DoubleYourCoins();
         }
-        // The one-run perks that no other class resets.
+        // The one-run perks that no other class resets, and the head start's current perk.
         if (perk == Constants.CoinsMegnet || perk == Constants.MoveFaster || perk == Constants.MoveSlower || perk == Constants.CoinsX)
         {
             GameManager.instance.ResetPerks();
         }
+        PreferenceManager.GetCurrentPerk = -1;
         ReferenceManager.instance.uiManager.OnScore(false);
     }
 

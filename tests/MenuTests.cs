@@ -239,6 +239,8 @@ public class MenuTests : GameTest
         Assert.Equal(1, Lives);
         Assert.Equal(0, PreferenceManager.GetTotalFireballs);
         Assert.Equal("0/50", Panel<FireRubyBarHandler>("FireballStore").CounterText.text);
+        var heart = Panel<FireRubyBarHandler>("FireballStore").HeartAnimation;
+        Assert.True(heart.gameObject.activeSelf && heart.HeartCount.text == "+1");
         Click("FireballStore", "SetActive", "false");
         Assert.True(Panel("LooseScreen").activeSelf);
     }

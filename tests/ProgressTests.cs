@@ -75,6 +75,7 @@ public class ProgressTests : GameTest
         Assert.True(R.uiManager.scoreCount >= 100 && GameManager.instance.isGameRunning && !R.playerScript.HeadStartParticles.activeSelf);
         AssertPerkReset();
         Die();
+        Assert.Equal(-1, PreferenceManager.GetCurrentPerk);
         Click("LooseScreen", "OnBackButton");
         int coins = PreferenceManager.GetCurrency;
         Click("MainMenu", "OnItemUpgradeButton");

@@ -163,14 +163,14 @@ public class RunTests : GameTest
         Launch(NoTutorial);
         StartRun();
         var ads = new List<string>();
-        for (int seen = 0; ads.Count < 8; Click("LooseScreen", "PlayAgain"), Host.Wait(4f))
+        for (int seen = 0; ads.Count < 6; Click("LooseScreen", "PlayAgain"), Host.Wait(4f))
         {
             Die();
             string fresh = Output.ToString().Substring(seen);
             seen += fresh.Length;
             ads.Add(fresh.Contains("showing video") ? "video" : fresh.Contains("showing interstitial") ? "static" : fresh.Contains("showing native") ? "native" : "-");
         }
-        Assert.Equal("- - - video - static - native", string.Join(" ", ads));
+        Assert.Equal("- video - static - native", string.Join(" ", ads));
         Assert.True(Lose.NativeAdParent.activeSelf);
     }
 }

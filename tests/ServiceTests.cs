@@ -93,6 +93,7 @@ public class ServiceTests : GameTest
         Host.Wait(3f);
         Assert.Null(Host.Find("CrossPromo"));
         Assert.True(Menu.PlayButton.interactable);
+        Assert.Equal(4, PreferenceManager.CurrentGameLaunch);
 
         Launch(() => PreferenceManager.CurrentGameLaunch = 4, Remote("Null"));
         Host.Wait(3f);
