@@ -57,7 +57,23 @@ public static class Host
         return PlayerLoop.SceneObjects().FirstOrDefault(go => (go.name == name || go.name == name + "(Clone)") && (!activeOnly || go.activeInHierarchy));
     }
 
-    /// <summary>A button press: calls the public method on the script of the named active object, then one frame runs.</summary>
+    /// <summary>A press on the Button of the named active object: its onClick runs if it is interactable, then one frame runs.</summary>
+    public static string Press(string objectName)
+    {
+        var target = Find(objectName);
+        if (target == null) return "no active object named " + objectName;
+        var button = target.GetComponent<Button>();
+        if (button == null) return objectName + " has no Button; name a method: click " + objectName + " METHOD";
+        if (!button.interactable) return objectName + " is switched off";
+        button.onClick.Invoke();
+        PlayerLoop.Step(FrameSeconds);
+        return "pressed " + objectName;
+    }
+
+    /// <summary>
+    /// A button press: calls the public method on the script of the named active object, then one frame runs;
+    /// refused while a switched-off button is wired to that method.
+    /// </summary>
     public static string Click(string objectName, string methodName, string argument = null)
     {
         var target = Find(objectName);
@@ -75,11 +91,21 @@ public static class Host
                 if (value == null) return "can't pass '" + argument + "' to " + methodName;
                 args = new[] { value };
             }
+            var off = PlayerLoop.SceneObjects().Select(go => go.GetComponent<Button>())
+                .FirstOrDefault(b => b != null && !b.interactable && Wires(b, owner, methodName, args?[0]));
+            if (off != null) return off.name + " is switched off";
             method.Invoke(owner, args);
             PlayerLoop.Step(FrameSeconds);
             return "clicked " + objectName + " " + methodName + (argument == null ? "" : " " + argument);
         }
         return objectName + " has no button for " + methodName;
+    }
+
+    static bool Wires(Button button, object owner, string methodName, object argument)
+    {
+        var click = button.onClick;
+        return Enumerable.Range(0, click.GetPersistentEventCount()).Any(i => click.GetPersistentTarget(i) == owner
+            && click.GetPersistentMethodName(i) == methodName && Equals(click.GetPersistentArgument(i), argument));
     }
 
     static object Convert(string argument, Type type)
@@ -105,6 +131,8 @@ public static class Host
             var images = panel.GetComponentsInChildren<Image>().Where(i => i.enabled && i.sprite != null).Select(i => i.transform.parent.name + "/" + i.name + "=" + i.sprite.name);
             text.AppendLine("  " + panel.name.Replace("(Clone)", "") + ": " + string.Join(" | ", texts));
             if (images.Any()) text.AppendLine("    images: " + string.Join(", ", images));
+            var disabled = panel.GetComponentsInChildren<Button>().Where(b => !b.interactable).Select(b => b.name);
+            if (disabled.Any()) text.AppendLine("    disabled: " + string.Join(", ", disabled));
         }
         text.AppendLine("banner: " + (Tapdaq.AdManager.IsBannerShowing ? "shown" : "hidden"));
         var music = ReferenceManager.instance == null ? null : ReferenceManager.instance.audioHandler.MusicAudioSource;
@@ -117,6 +145,11 @@ public static class Host
                 ReferenceManager.instance.uiManager.scoreCount, player.transform.position.x,
                 GameManager.instance.isGameRunning ? (player.canRun ? ", running" : ", stopped") : ", not running",
                 target != null ? target.name + " at x=" + target.transform.position.x.ToString("F1", CultureInfo.InvariantCulture) : "none"));
+            var camera = ReferenceManager.instance.playerCameraFolllow == null ? null : ReferenceManager.instance.playerCameraFolllow.GetComponentInChildren<Camera>();
+            var sfx = ReferenceManager.instance.audioHandler.GetComponentsInChildren<AudioSource>().Where(s => s != music && s.isPlaying)
+                .Select(s => s.clip.name + " (pitch " + s.pitch.ToString("F2", CultureInfo.InvariantCulture) + ")");
+            if (camera != null) text.AppendLine(string.Format(CultureInfo.InvariantCulture, "camera: x={0:F2}, field of view {1:F1}; sound effects: {2}",
+                camera.transform.position.x, camera.fieldOfView, sfx.Any() ? string.Join(", ", sfx) : "none"));
         }
         return text.ToString().TrimEnd();
     }

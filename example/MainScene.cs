@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using RTL.Components;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -110,6 +111,7 @@ public static class MainScene
         handler.BgGameLostMusic = Clip("BgGameLostMusic", 120);
         music.clip = handler.BgMusic;
         music.loop = true;
+        music.playOnAwake = false;
         handler.MusicAudioSource = music;
         handler.sfxAudioSource = Add<AudioSource>(Obj("Sfx", go.transform));
         handler.sfxAudioSource.playOnAwake = false;
@@ -166,6 +168,7 @@ public static class MainScene
         menu.listForPlayerOfTheDay = new[] { Obj("PlayerOfTheDayLook", menu.transform, false) };
         Label(menu.listForPlayerOfTheDay[0].transform, "Crown", "PLAYER OF THE DAY");
         Hints(menu.buyItemsText, menu.missionsText);
+        Wire(menu.PlayButton, menu.OnPlayButton);
         var pod = Sub<PlayerOfTheDayUI>(menu.transform, "PlayerOfTheDay");
         pod.anim = Add<Animator>(pod.gameObject);
         pod.anim.clips.Add(AnimClip("Idle", 1f, true));
@@ -210,6 +213,7 @@ public static class MainScene
         lose.continueTime = 5f;
         lose.dailyRewardLooseScreen = DailyReward(lose.transform, false);
         Add<Button>(lose.NativeAdImage.gameObject);
+        lose.NativeAdImage.transform.SetParent(lose.NativeAdParent.transform, false);
         lose.ContinueText.SetActive(true);
         Hints(lose.buyItemsText, lose.missionsText);
         lose.ContScoreText.transform.SetParent(lose.ContinueScreen.transform, false);
@@ -336,6 +340,8 @@ public static class MainScene
         store.HeartAnimation = Sub<HeartHandler>(store.transform, "HeartAnimation", false);
         store.PanelDisplayText.transform.SetParent(store.NotificationPanel.transform, false);
         store.pricesText = Many(4, i => Label(store.transform, "Price" + i, "BUY"));
+        UnityEventTools.AddIntPersistentListener(store.RemoveAdButton.onClick, store.OnIAP, 0);
+        Add<ButtonClickSoundEffect>(store.RemoveAdButton.gameObject);
         Add<HeartUI>(store.gameObject).HeartText = Label(store.transform, "Hearts", "0");
         return store.gameObject;
     }
@@ -407,8 +413,16 @@ public static class MainScene
         play.tweenObject = Add<ScaleTween>(promo.gameObject);
         play.shouldShowLoading = true;
         Fill(play);
-        play.ButtonForClick.gameObject.SetActive(false);
+        play.ButtonForClick.interactable = false;
+        Wire(play.ButtonForClick, promo.OnPromoClicked);
         return promo.gameObject;
+    }
+
+    /// <summary>A button whose press the editor wires to the method, with the click sound.</summary>
+    static void Wire(Button button, UnityAction method)
+    {
+        UnityEventTools.AddPersistentListener(button.onClick, method);
+        Add<ButtonClickSoundEffect>(button.gameObject);
     }
 
     // The track: the tutorial obstacle, two patch prefabs, the player and the cameras.

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-    const string Help = "commands: wait SECONDS | tap | key NAME | click OBJECT METHOD [ARG] | screen | offline | online | quit";
+    const string Help = "commands: wait SECONDS | tap | key NAME | click OBJECT [METHOD [ARG]] | screen | offline | online | quit";
 
     public static void Main(string[] args)
     {
@@ -50,7 +50,8 @@ public static class Program
                 Host.Key(key);
                 return "pressed " + key;
             case "click":
-                return words.Length < 3 ? "click OBJECT METHOD [ARG]" : Host.Click(words[1], words[2], words.Length > 3 ? words[3] : null);
+                if (words.Length < 2) return "click OBJECT [METHOD [ARG]]";
+                return words.Length == 2 ? Host.Press(words[1]) : Host.Click(words[1], words[2], words.Length > 3 ? words[3] : null);
             case "screen":
                 return Host.Screen();
             case "offline":

@@ -151,6 +151,9 @@ public class MenuTests : GameTest
         Assert.True(Panel("Credits").activeSelf);
         Click("Credits", "SetActive", "false");
         Assert.True(Panel("Settings").activeSelf);
+
+        Launch(() => PreferenceManager.GetSoundState = 0);
+        Assert.False(ReferenceManager.instance.audioHandler.MusicAudioSource.isPlaying);
     }
 
     [Fact]

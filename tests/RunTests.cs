@@ -14,7 +14,7 @@ public class RunTests : GameTest
 
     static void Die() { RunIntoObstacle(); Host.Wait(2.1f); }
     static void DieAfterAMinute() { RunTapping(62); Die(); }
-    static Obstacle FirstTarget() { RunTapping(2f); while (GameManager.instance.currentObstacleInTarget == null) Host.Wait(0.1f); return GameManager.instance.currentObstacleInTarget; }
+    static Obstacle FirstTarget() { RunTapping(1f); while (GameManager.instance.currentObstacleInTarget == null) Host.Wait(0.1f); return GameManager.instance.currentObstacleInTarget; }
 
     [Fact]
     public void RunAfterStartCameraTapsClearTargetsScorePaysGemsAndPatchesRoll()
@@ -141,16 +141,19 @@ public class RunTests : GameTest
     public void MusicPerHeadCameraShakesOnLandingTapSoundsVaryPitchOverlapOnExtraSources()
     {
         Launch(() => { NoTutorial(); PreferenceManager.GetCurrentHead = 5; });
-        StartRun();
         var audio = R.audioHandler;
+        Assert.StartsWith("pressed", Host.Press("PlayButton"));
+        Assert.Equal("ButtonClickSfx", audio.sfxAudioSource.clip.name);
+        Host.Wait(4f);
         Assert.Equal("EmaraMusic", audio.MusicAudioSource.clip.name);
         var twoWay = FirstTarget();
         Host.Tap();
         Assert.InRange(Math.Abs(audio.sfxAudioSource.pitch - 1), 0.01f, 0.02f);
         Host.Wait(0.3f);
         Assert.NotEqual(Vector3.zero, R.playerCameraFolllow._ChildCamera.transform.localPosition);
+        int sources = audio.GetComponents<AudioSource>().Length;
         Host.Tap();
-        Assert.Equal(2, audio.GetComponents<AudioSource>().Length);
+        Assert.Equal(sources + 1, audio.GetComponents<AudioSource>().Length);
         RunIntoObstacle();
         Assert.InRange(R.playerScript.transform.position.x - twoWay.transform.position.x, 0, 2);
         Host.Wait(1f);
@@ -163,14 +166,18 @@ public class RunTests : GameTest
         Launch(NoTutorial);
         StartRun();
         var ads = new List<string>();
-        for (int seen = 0; ads.Count < 6; Click("LooseScreen", "PlayAgain"), Host.Wait(4f))
+        for (int seen = 0; ; Click("LooseScreen", "PlayAgain"), Host.Wait(4f))
         {
             Die();
             string fresh = Output.ToString().Substring(seen);
             seen += fresh.Length;
             ads.Add(fresh.Contains("showing video") ? "video" : fresh.Contains("showing interstitial") ? "static" : fresh.Contains("showing native") ? "native" : "-");
+            if (ads.Count == 6) break;
         }
         Assert.Equal("- video - static - native", string.Join(" ", ads));
         Assert.True(Lose.NativeAdParent.activeSelf);
+        Assert.StartsWith("pressed", Host.Press("NativeAdImage"));
+        Assert.Contains("[GameAnalytics] design event: Tapdaq:CrossPromotion:Click", Output.ToString());
+        Assert.False(Lose.NativeAdImage.gameObject.activeInHierarchy);
     }
 }

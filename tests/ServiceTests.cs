@@ -76,7 +76,7 @@ public class ServiceTests : GameTest
         Launch(() => PreferenceManager.CurrentGameLaunch = 4, Remote());
         Host.Wait(1.5f);
         var promo = Host.Find("CrossPromo");
-        Assert.False(Menu.PlayButton.interactable);
+        Assert.Equal("PlayButton is switched off", Host.Click("MainMenu", "OnPlayButton"));
         Assert.Equal("https://example.com/promo.mp4", promo.GetComponent<UnityEngine.Video.VideoPlayer>().url);
         Assert.NotNull(promo.GetComponent<PlayAd>().video.texture);
         Click("CrossPromo", "OnPromoClicked");
