@@ -393,17 +393,17 @@ public class AdsManager : MonoBehaviour
     // Checking Reward Availablility
     public bool IsRewardedAvailable(int Index)
     {
-        return AdManager.IsRewardedVideoReady(AdPlacements[currentIndex].PlacementTag);
+        return AdManager.IsRewardedVideoReady(AdPlacements[Index].PlacementTag);
     }
 
     public bool IsVideoAvailable(int Index)
     {
-        return AdManager.IsVideoReady(AdPlacements[currentIndex].PlacementTag);
+        return AdManager.IsVideoReady(AdPlacements[Index].PlacementTag);
     }
 
     public bool IsStaticAvailable(int Index)
     {
-        return AdManager.IsInterstitialReady(AdPlacements[currentIndex].PlacementTag);
+        return AdManager.IsInterstitialReady(AdPlacements[Index].PlacementTag);
     }
 
     public void ShowBanner()
@@ -472,6 +472,8 @@ public class AdsManager : MonoBehaviour
                 GAManager.instance.DesignEvent("Tapdaq:CrossPromotion:Showcall");
                 print("HH: Cross Promo Ad Inside");
                 // Assign the Function 
+                // Removed first, so a native ad shown again in the session still runs the click once.
+                ReferenceManager.instance.uiManager.GetNativeAdImage().gameObject.GetComponent<Button>().onClick.RemoveListener(OnNativeAdClicked);
                 ReferenceManager.instance.uiManager.GetNativeAdImage().gameObject.GetComponent<Button>().onClick.AddListener(OnNativeAdClicked);
                 ReferenceManager.instance.adManager.HideBanner();
                 AdManager.SendNativeImpression(myNativeAd);

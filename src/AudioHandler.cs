@@ -90,8 +90,12 @@ public class AudioHandler : MonoBehaviour
     /// </summary>
     public void OverrideModPitch(float min, float max)
     {
-        minOri = minRandomPitchVal;
-        maxOri = maxRandomPitchVal;
+        // An override not yet used by ModPitch already holds the saved range.
+        if (!pitchModOverridden)
+        {
+            minOri = minRandomPitchVal;
+            maxOri = maxRandomPitchVal;
+        }
 
         minRandomPitchVal = min;
         maxRandomPitchVal = max;
@@ -295,17 +299,22 @@ public class AudioHandler : MonoBehaviour
         {
             if (!sfxAudioSource.isPlaying)
             {
+                // Cleared before the callback, which may start the next sound effect on this source.
+                hasSfxCached = false;
+                UnityEvent done = onSfxDone;
                
-                    if (onSfxDone != null)
+                    if (done != null)
                     {
-                        onSfxDone.Invoke();
+                        done.Invoke();
 
                         // Clears the caller's own UnityEvent, so an event reused across plays must
-                        // be refilled. Events of extra sources are not cleared.
-                        onSfxDone.RemoveAllListeners();
+                        // be refilled, unless the callback has just handed it on to the next sound
+                        // effect. Events of extra sources are not cleared.
+                        if (!hasSfxCached || onSfxDone != done)
+                        {
+                            done.RemoveAllListeners();
+                        }
                     }
-
-                hasSfxCached = false;
             }
         }
     }

@@ -15,6 +15,8 @@ public class CameraZoominOnDeath : MonoBehaviour
     public bool isCameraShaking;
     Vector3 newPos;
     Camera thisCamera;
+    // The origin of the shake that is running, none between shakes.
+    Vector3? shakeOrigin;
 
     public bool canMove;
 
@@ -45,8 +47,6 @@ public class CameraZoominOnDeath : MonoBehaviour
             GetComponent<Camera>().fieldOfView = Mathf.Lerp
                 (GetComponent<Camera>().fieldOfView, FOV_Value,
                 ReferenceManager.instance.playerCameraFolllow.PlayerDeathCameraSpeed * Time.deltaTime);
-            // Final aim is the body mesh, applied after the RotateTowards result.
-            transform.LookAt(playerBodyMesh.position);
         }
 
     }
@@ -63,8 +63,13 @@ public class CameraZoominOnDeath : MonoBehaviour
     {
         if (CameraFollow.gameObject.activeInHierarchy)
         {
-            // Also stops any other coroutine on this component.
+            // Also stops any other coroutine on this component. A shake cut short by this one puts
+            // the camera back at its origin first.
             StopAllCoroutines();
+            if (shakeOrigin.HasValue)
+            {
+                thisCamera.transform.localPosition = shakeOrigin.Value;
+            }
             StartCoroutine(ShakeCamera(amplitude, duration, dampStartPercentage));
         }
 
@@ -78,6 +83,7 @@ public class CameraZoominOnDeath : MonoBehaviour
         float damp = 1;
 
         var cameraOrigin = thisCamera.transform.localPosition;
+        shakeOrigin = cameraOrigin;
         // A duration of 0 or less skips the loop and only reapplies the origin.
         while (elapsedTime < duration)
         {
@@ -89,9 +95,9 @@ public class CameraZoominOnDeath : MonoBehaviour
             {
                 if (percentComplete <= 1f)
                 {
-                    // Damp stays 1 until dampStartPercentage, then falls linearly. With duration 1
-                    // and 0.75, the shake is full strength until 0.75 s and at 0.9 s is 0.1.
-                    damp = 1f - percentComplete;
+                    // Damp stays 1 until dampStartPercentage, then falls linearly to 0 at the end.
+                    // With duration 1 and 0.75, the shake is full strength until 0.75 s and at 0.9 s is 0.4.
+                    damp = Mathf.InverseLerp(1f, dampStartPercentage, percentComplete);
                 }
             }
 
@@ -105,5 +111,6 @@ public class CameraZoominOnDeath : MonoBehaviour
         }
 
        thisCamera.transform.localPosition = cameraOrigin;
+       shakeOrigin = null;
     }
 }

@@ -43,15 +43,12 @@ public class DailyRewardManager : MonoBehaviour
         if (isTimerRunning)
         {
             RewardCheck();
-            // Both operands are integers, so the hours are whole hours. The minute display drops
-            // by one, so 125 min shows as 2:04:ss with the seconds.
-            hours = remainingMinutes / 60;
-            minutes = remainingMinutes % 60;
-            if (minutes > 0)
-            {
-                minutes--;
-            }
-            seconds = 60 - difference.Seconds;
+            // Both operands are integers, so the hours are whole hours. The minute that is running
+            // is shown in the seconds, so 125 min with 10 s gone shows as 2:04:50.
+            int shownMinutes = difference.Seconds > 0 ? remainingMinutes - 1 : remainingMinutes;
+            hours = shownMinutes / 60;
+            minutes = shownMinutes % 60;
+            seconds = (60 - difference.Seconds) % 60;
 
             if (isTimerRunning)
             {

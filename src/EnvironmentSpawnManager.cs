@@ -100,10 +100,10 @@ public class EnvironmentSpawnManager : MonoBehaviour
             // The bracket is 1-based, so EnvironmnetPatchPrefabs needs at least as many entries as
             // DifficultyChance.
             int returnIndex = Random.Range(0, EnvironmnetPatchPrefabs[diffType - 1].environList.Count);
-            // Rerolls while the pick repeats the previous patch in the same bracket. With no
-            // previous patch, lastindex is -1, which Random.Range never returns, so
-            // lastSpawnedPatch is not read.
-            while (returnIndex == lastindex && diffType == (int)lastSpawnedPatch.myDiffRating)
+            // Rerolls while the pick repeats the previous patch in the same bracket, unless that
+            // bracket has no other patch. With no previous patch, lastindex is -1, which
+            // Random.Range never returns, so lastSpawnedPatch is not read.
+            while (returnIndex == lastindex && diffType == (int)lastSpawnedPatch.myDiffRating && EnvironmnetPatchPrefabs[diffType - 1].environList.Count > 1)
             {
                 returnIndex = Random.Range(0, EnvironmnetPatchPrefabs[diffType - 1].environList.Count);
             }

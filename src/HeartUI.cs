@@ -10,10 +10,7 @@ public class HeartUI : MonoBehaviour {
 		// Subscribing here and unsubscribing in OnDisable leaves no handler on the static event
 		// while the label is hidden.
 		HeartsManager.OnHeartsUpdated += OnHeartUpdated;
-		// With zero lives, the label keeps whatever text it had.
-		if (PreferenceManager.GetTotalLifes >= 1) {
-			HeartText.text = PreferenceManager.GetTotalLifes.ToString ();
-		}
+		HeartText.text = PreferenceManager.GetTotalLifes.ToString ();
 
 	}
 

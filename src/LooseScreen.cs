@@ -278,6 +278,7 @@ public class LooseScreen : MonoBehaviour
         if (ReferenceManager.instance.heartsManager.GetCurrentHeart() > 0)
         {
             // The screen is hidden before continuing, so OnDisable clears the hint popups first.
+            isTimeRunning = false;
             this.gameObject.SetActive(false);
 
             ReferenceManager.instance.heartsManager.RemoveHeart(1);
@@ -342,6 +343,7 @@ public class LooseScreen : MonoBehaviour
 
     public void OnContinueWatched()
     {
+        isTimeRunning = false;
         StopCountDownSfx();
         GetComponent<AudioSource>().Stop();
         this.gameObject.SetActive(false);

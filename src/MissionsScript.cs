@@ -110,7 +110,7 @@ public class MissionsScript : MonoBehaviour
             if (PreferenceManager.GetMissionOne == Constants.Locked)
             {
                 Debug.Log("rand" + missionNumber);
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionOne]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -119,7 +119,7 @@ public class MissionsScript : MonoBehaviour
             if (PreferenceManager.GetMissionTwo == Constants.Locked)
             {
                 Debug.Log("rand" + missionNumber);
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionTwo]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -128,7 +128,7 @@ public class MissionsScript : MonoBehaviour
             if (PreferenceManager.GetMissionThree == Constants.Locked)
             {
                 Debug.Log("rand" + missionNumber);
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionThree]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -137,7 +137,7 @@ public class MissionsScript : MonoBehaviour
             if (PreferenceManager.GetMissionFour == Constants.Locked)
             {
                 Debug.Log("rand" + missionNumber);
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionFour]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -145,8 +145,8 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionFive == Constants.Locked)
             {
-                Debug.Log("rand" + Missions[PreferenceManager.GetMissionFive].MissionNumber);
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionFive]);
+                Debug.Log("rand" + Missions[missionNumber].MissionNumber);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -155,7 +155,7 @@ public class MissionsScript : MonoBehaviour
             if (PreferenceManager.GetMissionSix  == Constants.Locked)
             {
                 Debug.Log("rand" + missionNumber);
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionSix]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -163,7 +163,7 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionSeven == Constants.Locked)
             {
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionSeven]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -171,7 +171,7 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionEight == Constants.Locked)
             {
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionEight]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -179,7 +179,7 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionNine == Constants.Locked)
             {
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionNine]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -187,7 +187,7 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionTen == Constants.Locked)
             {
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionTen]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -195,7 +195,7 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionEleven == Constants.Locked)
             {
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionEleven]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -203,7 +203,7 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionTwelve == Constants.Locked)
             {
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionTwelve]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -211,7 +211,7 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionThirteen == Constants.Locked)
             {
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionThirteen]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -219,7 +219,7 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionFourteen == Constants.Locked)
             {
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionFourteen]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -227,7 +227,7 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionFifteen == Constants.Locked)
             {
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionFifteen]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -235,7 +235,7 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionSixteen == Constants.Locked)
             {
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionSixteen]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -243,7 +243,7 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionSeventeen == Constants.Locked)
             {
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionSeventeen]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -251,7 +251,7 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionEighteen == Constants.Locked)
             {
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionEighteen]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -259,7 +259,7 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionNinteen == Constants.Locked)
             {
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionNinteen]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -267,7 +267,7 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionTwenty == Constants.Locked)
             {
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionTwenty]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -275,7 +275,7 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionTwentyOne == Constants.Locked)
             {
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionTwentyOne]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -283,7 +283,7 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionTwentyTwo == Constants.Locked)
             {
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionTwentyTwo]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -292,7 +292,7 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionTwentyThree == Constants.Locked)
             {
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionTwentyThree]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -301,7 +301,7 @@ public class MissionsScript : MonoBehaviour
         {
             if (PreferenceManager.GetMissionTwentyFour == Constants.Locked)
             {
-                LockedMissions.Add(Missions[PreferenceManager.GetMissionTwentyFour]);
+                LockedMissions.Add(Missions[missionNumber]);
                 LockedMissionNumber.Add(missionNumber);
             }
         }
@@ -529,7 +529,7 @@ public class MissionsScript : MonoBehaviour
     {
         if (PreferenceManager.GetUnlockedPerks == value)
         {
-            PreferenceManager.GetMissionsState = missionNumber;
+            CheckMissionsStatus(missionNumber, Constants.Unlocked);
             CheckIfNextMissionIsUnlock(missionNumber);
         ReferenceManager.instance.uiManager.PanelsRerefences["MissionNotifier"].GetComponent<MissionNotifier>().TweenInNotifier(Messages[missionNumber].Message, MissionReward);
         ReferenceManager.instance.uiManager.PanelsRerefences["MissionNotifier"].SetActive(true);
@@ -577,14 +577,17 @@ public class MissionsScript : MonoBehaviour
     /// <summary>
     /// Gathers the locked missions, relocks the current one, then activates a random locked mission
     /// and scrolls to it. The current mission is gathered while it is still Activated, so it cannot
-    /// be picked again. At least one locked mission must exist, or the pick below has nothing to
-    /// index.
+    /// be picked again. With no other locked mission, nothing changes.
     /// </summary>
     public void OnShuffleButton()
     {
         for (int a = 0; a < Missions.Length; a++)
         {
             GetMissionsStatus(a);
+        }
+        if (LockedMissionNumber.Count == 0)
+        {
+            return;
         }
         for(int a = 0; a < LockedMissionNumber.Count; a++)
         {

@@ -56,12 +56,13 @@ public class PerksPanelHandler : MonoBehaviour
             if (ReferenceManager.instance.currencyManager.GetCurrentCurrency() >= Perks[currentIndex].MyPrice)
             {
                 Perks[currentIndex].SetThisUnlocked();
-                Perks[currentIndex].SetThisAsCurrent();
                 ReferenceManager.instance.currencyManager.RemoveFromCurrency(Perks[currentIndex].MyPrice);
                 // The flag is set right after payment so no second perk can be bought.
                 PreferenceManager.CanPurchasePerk = 1;
                 PreferenceManager.GetPerksState = Perks[currentIndex].MyIndex;
                 PreferenceManager.GetCurrentPerk = Perks[currentIndex].MyIndex;
+                // After the perk state is saved, which sets the game mode.
+                Perks[currentIndex].SetThisAsCurrent();
                 // The unlocked-perk counter stops at 9.
                 if (PreferenceManager.GetUnlockedPerks < 9)
                 {
@@ -97,12 +98,12 @@ public class PerksPanelHandler : MonoBehaviour
                         }
                         OnSelection(RandomPerkIndex);
                         Perks[RandomPerkIndex].SetThisUnlocked();
-                        Perks[RandomPerkIndex].SetThisAsCurrent();
                         ItemTweener.BaseItemImage.sprite = ItemTweener.perkItems[RandomPerkIndex];
                         ReferenceManager.instance.currencyManager.RemoveFromCurrency(Perks[Perks.Length - 1].MyPrice);
                         PreferenceManager.CanPurchasePerk = 1;
                         PreferenceManager.GetPerksState = Perks[RandomPerkIndex].MyIndex;
                         PreferenceManager.GetCurrentPerk = Perks[RandomPerkIndex].MyIndex;
+                        Perks[RandomPerkIndex].SetThisAsCurrent();
                         ItemTweener.isHead = false;
                         ItemTweener.isBody = false;
                         ItemTweener.isPerk = true;
@@ -137,11 +138,12 @@ public class PerksPanelHandler : MonoBehaviour
                 }
                 OnSelection(RandomPerkIndex);
                 Perks[RandomPerkIndex].SetThisUnlocked();
-                Perks[RandomPerkIndex].SetThisAsCurrent();
+                ItemTweener.BaseItemImage.sprite = ItemTweener.perkItems[RandomPerkIndex];
                 ReferenceManager.instance.currencyManager.RemoveFromCurrency(Constants.RandomPerkValue);
                 PreferenceManager.CanPurchasePerk = 1;
                 PreferenceManager.GetPerksState = Perks[RandomPerkIndex].MyIndex;
                 PreferenceManager.GetCurrentPerk = Perks[RandomPerkIndex].MyIndex;
+                Perks[RandomPerkIndex].SetThisAsCurrent();
                 ItemTweener.isHead = false;
                 ItemTweener.isBody = false;
                 ItemTweener.isPerk = true;

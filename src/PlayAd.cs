@@ -36,16 +36,17 @@ public class PlayAd : MonoBehaviour
     void OnEnable()
     {
         // The object is destroyed when a game is running. Destroy takes effect at the end of the
-        // frame, so the steps below still run this frame.
+        // frame, so the method returns here rather than load the video.
         if (GameManager.instance.isGameRunning)
         {
             stopLoading();
             Destroy(this.gameObject);   
-            
+            return;
         }
             
-        PlayVideoCaller();
+        // Shown before the video is asked for, so that a close or a ready video stops it.
         showLoading();
+        PlayVideoCaller();
 
         if (!GameManager.instance.IsConnectionAvailable())
         {
@@ -67,7 +68,7 @@ public class PlayAd : MonoBehaviour
         {
             stopLoading();
             crossPromoButton.onClose(false);
-
+            return;
         }
         Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Large);
         // A coroutine cannot start on an inactive object.
@@ -82,6 +83,8 @@ public class PlayAd : MonoBehaviour
         if (videoPlayer == null)
         {
             videoPlayer = gameObject.AddComponent<VideoPlayer>();
+            // A url that fails to load ends the wait for the video below, and the loading with it.
+            videoPlayer.errorReceived += (source, message) => { StopAllCoroutines(); stopLoading(); };
         }
 
         //Disable Play on Awake for both Video and Audio
@@ -96,6 +99,11 @@ public class PlayAd : MonoBehaviour
         {
             videoPlayer.audioOutputMode = VideoAudioOutputMode.AudioSource;
             //Assign the Audio from Video to AudioSource to be played
+            if (GetComponent<AudioSource>() == null)
+            {
+                gameObject.AddComponent<AudioSource>();
+            }
+            videoPlayer.SetTargetAudioSource(0, GetComponent<AudioSource>());
             videoPlayer.EnableAudioTrack(0, true);
         }else
         {

@@ -10,7 +10,7 @@ public class RateUsButtonScript : MonoBehaviour {
     [Range(0.0f, 1f)]
     public float AlphaValue = 0.5f;
 
-   void OnStart()
+   void Start()
     {
         if (PreferenceManager.GetRateUSState == 1)
         {

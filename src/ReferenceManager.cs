@@ -53,6 +53,12 @@ public class ReferenceManager : MonoBehaviour
         {
             instance = this;
         }
+        else if (instance != this)
+        {
+            // The scene loaded again: the manager kept from the first load stays the only one.
+            Destroy(gameObject);
+            return;
+        }
         DontDestroyOnLoad(this);
 
         if (!IsSpawningdone)

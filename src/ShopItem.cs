@@ -209,7 +209,7 @@ public class ShopItem : MonoBehaviour
         TileImage.sprite = shopPanel.UnlockSelectionSprite;
         TileImage.enabled = true;
 
-        // Heads are set by global id, while bodies are set by local myIndex below.
+        // Heads and bodies are both set by global id.
         if (!IsColorMesh)
         {
             GameManager.instance.SetNewShuriken(myIndex + shopPanel.previousCount);
@@ -247,7 +247,7 @@ public class ShopItem : MonoBehaviour
                 _missionsScript.CheckUnlockBodiesStatus(9, Constants.UnlockNineBodies);
             }
 
-        GameManager.instance.SetNewBodyMesh(myIndex);
+        GameManager.instance.SetNewBodyMesh(myIndex + shopPanel.previousCount);
         }
         isCurrent = true;
     }

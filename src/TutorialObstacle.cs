@@ -55,6 +55,10 @@ public class TutorialObstacle : MonoBehaviour
 
     void OnReset()
     {
+        // A move or a SetInTarget still pending would undo the reset.
+        LeanTween.cancel(targetParent);
+        CancelInvoke("SetInTarget");
+        isInTarget = false;
         targetParent.transform.localPosition = originalPosition;
         // These property names must exist on the eye material's shader.
         mat.SetTexture("_EmissionMap", defaultRenderTexture);

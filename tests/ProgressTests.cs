@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -30,6 +31,18 @@ public class ProgressTests : GameTest
         Click("Missions", "OnWatchAdForShuffle");
         int current = PreferenceManager.GetCurrentMission;
         Assert.True(current > 1 && row(current) == m.ActivatedSprite && row(1) == m.BlockedSprite);
+
+        // With every other mission done, a shuffle keeps the current one.
+        Launch(() =>
+        {
+            foreach (var slot in typeof(PreferenceManager).GetProperties().Where(p => p.Name.StartsWith("GetMission") && p.Name != "GetMissionsState")) slot.SetValue(null, Constants.Unlocked);
+            PreferenceManager.GetMissionTwo = Constants.Activated;
+            PreferenceManager.GetCurrentMission = 1;
+        });
+        Click("MainMenu", "OnMissionButton");
+        Click("Missions", "OnShuffleButton");
+        m = Panel<MissionsScript>("Missions");
+        Assert.Equal((1, m.ActivatedSprite), (PreferenceManager.GetCurrentMission, row(1)));
     }
 
     [Fact]
@@ -82,6 +95,7 @@ public class ProgressTests : GameTest
         Click("PerksPage", "OnBuyRandom", "NotEnoughCoins");
         Assert.InRange(PreferenceManager.GetPerksState, 0, 8);
         Assert.Equal((1, coins - Constants.RandomPerkValue), (PreferenceManager.CanPurchasePerk, PreferenceManager.GetCurrency));
+        Assert.Equal("Perk" + PreferenceManager.GetPerksState, Panel<Shop>("Shop").PerksPanel.ItemTweener.BaseItemImage.sprite.name);
     }
 
     [Fact]

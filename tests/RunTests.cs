@@ -37,6 +37,13 @@ public class RunTests : GameTest
         var patches = UnityEngine.Object.FindObjectsOfType(typeof(EnvironmentPatch)).Select(p => ((Component)p).transform.position.x - R.playerScript.transform.position.x);
         Assert.Equal(2, patches.Count());
         Assert.True(patches.Max() <= MainScene.PatchLength && patches.Min() < 0);
+
+        // A bracket with a single patch gives that patch again.
+        Launch(NoTutorial);
+        foreach (var bracket in R.environmentSpawnManager.EnvironmnetPatchPrefabs) bracket.environList.RemoveAt(1);
+        StartRun();
+        RunTapping(15);
+        Assert.True(Running && R.uiManager.scoreCount > MainScene.PatchLength);
     }
 
     [Fact]
@@ -179,5 +186,11 @@ public class RunTests : GameTest
         Assert.StartsWith("pressed", Host.Press("NativeAdImage"));
         Assert.Contains("[GameAnalytics] design event: Tapdaq:CrossPromotion:Click", Output.ToString());
         Assert.False(Lose.NativeAdImage.gameObject.activeInHierarchy);
+
+        // The native ad shown again later in the session reports one click a press.
+        for (int more = 0; more < 12 && !Lose.NativeAdImage.gameObject.activeInHierarchy; more++) { Click("LooseScreen", "PlayAgain"); Host.Wait(4f); Die(); }
+        int before = Output.ToString().Length;
+        Assert.StartsWith("pressed", Host.Press("NativeAdImage"));
+        Assert.Single(Output.ToString().Substring(before).Split('\n'), line => line.Contains("native ad clicked"));
     }
 }

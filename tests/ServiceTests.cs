@@ -19,6 +19,8 @@ public class ServiceTests : GameTest
 
     static MainMenu Menu { get { return Panel<MainMenu>("MainMenu"); } }
 
+    bool LoadingShown { get { var log = Output.ToString(); return log.LastIndexOf("activity indicator on") > log.LastIndexOf("activity indicator off"); } }
+
     static void DieAndGoBack()
     {
         StartRun();
@@ -84,6 +86,16 @@ public class ServiceTests : GameTest
         Assert.Null(Host.Find("CrossPromo"));
         Assert.True(Menu.PlayButton.interactable);
         Assert.True(AdManager.IsBannerShowing);
+
+        // The network drops while the video loads: the loading ends, and the promo still closes.
+        Launch(() => PreferenceManager.CurrentGameLaunch = 4, Remote());
+        for (int frame = 0; frame < 150 && Host.Find("CrossPromo") == null; frame++) PlayerLoop.Step(Host.FrameSeconds);
+        PlayerLoop.Online = false;
+        Host.Wait(1f);
+        Assert.False(LoadingShown);
+        Assert.Null(Host.Find("CrossPromo").GetComponent<PlayAd>().video.texture);
+        Click("CrossPromo", "onClose", "true");
+        Assert.True(Menu.PlayButton.interactable);
     }
 
     [Fact]
@@ -99,6 +111,7 @@ public class ServiceTests : GameTest
         Host.Wait(3f);
         Assert.Null(Host.Find("CrossPromo"));
         Assert.True(Menu.PlayButton.interactable);
+        Assert.False(LoadingShown);
     }
 
     [Fact]

@@ -141,6 +141,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time); }
+        public void CancelInvoke(string methodName) { PlayerLoop.CancelInvoke(this, methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine); }
         public Coroutine StartCoroutine(string methodName)

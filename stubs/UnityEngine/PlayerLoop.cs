@@ -200,6 +200,7 @@ namespace UnityEngine
         // Invoke
 
         internal static void AddInvoke(MonoBehaviour target, string method, float delay) { invokes.Add((target, method, Time.time + delay)); }
+        internal static void CancelInvoke(MonoBehaviour target, string method) { invokes.RemoveAll(i => i.target == target && i.method == method); }
 
         static void RunInvokes()
         {
