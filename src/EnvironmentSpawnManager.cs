@@ -99,18 +99,18 @@ public class EnvironmentSpawnManager : MonoBehaviour
             ShiftDiffChances();
             // The bracket is 1-based, so EnvironmnetPatchPrefabs needs at least as many entries as
             // DifficultyChance.
-            int returnIndex = Random.Range(0, EnvironmnetPatchPrefabs[diffType - 1].environList.Count);
+            int prefabIndex = Random.Range(0, EnvironmnetPatchPrefabs[diffType - 1].environList.Count);
             // Rerolls while the pick repeats the previous patch in the same bracket, unless that
             // bracket has no other patch. With no previous patch, lastindex is -1, which
             // Random.Range never returns, so lastSpawnedPatch is not read.
-            while (returnIndex == lastindex && diffType == (int)lastSpawnedPatch.myDiffRating && EnvironmnetPatchPrefabs[diffType - 1].environList.Count > 1)
+            while (prefabIndex == lastindex && diffType == (int)lastSpawnedPatch.myDiffRating && EnvironmnetPatchPrefabs[diffType - 1].environList.Count > 1)
             {
-                returnIndex = Random.Range(0, EnvironmnetPatchPrefabs[diffType - 1].environList.Count);
+                prefabIndex = Random.Range(0, EnvironmnetPatchPrefabs[diffType - 1].environList.Count);
             }
-            lastindex = returnIndex;
-            lastSpawnedPatch = Instantiate(EnvironmnetPatchPrefabs[diffType - 1].environList[returnIndex]);
+            lastindex = prefabIndex;
+            lastSpawnedPatch = Instantiate(EnvironmnetPatchPrefabs[diffType - 1].environList[prefabIndex]);
             lastSpawnedPatch.OnSpawn();
-            lastSpawnedPatch.spawnerArrayIndex = returnIndex;
+            lastSpawnedPatch.spawnerArrayIndex = prefabIndex;
             patches.Add(lastSpawnedPatch);
             currentPatchCount += 1;
         }
@@ -125,23 +125,23 @@ public class EnvironmentSpawnManager : MonoBehaviour
     {
 
         int rand = Random.Range(1, 10000);
-        // Integer division, so calRand is a whole number from 0 to 99.
-        float calRand = rand / 100;
-        int click = 1;
-        float addUpTo = 0;
+        // Integer division, so roll is a whole number from 0 to 99.
+        float roll = rand / 100;
+        int bracket = 1;
+        float cumulativeChance = 0;
         for (int i = 0; i < DifficultyChance.Count; i++)
         {
-            addUpTo += DifficultyChance[i].chance;
-            if (calRand > addUpTo)
+            cumulativeChance += DifficultyChance[i].chance;
+            if (roll > cumulativeChance)
             {
-                click += 1;
+                bracket += 1;
             }
         }
-        if (click > DifficultyChance.Count)
+        if (bracket > DifficultyChance.Count)
         {
-            click = DifficultyChance.Count;
+            bracket = DifficultyChance.Count;
         }
-        return click;
+        return bracket;
 
     }
 
@@ -153,8 +153,8 @@ public class EnvironmentSpawnManager : MonoBehaviour
     void ShiftDiffChances()
     {
         int rand = Random.Range(1, 10000);
-        float calRand = rand / 100;
-        if (calRand < difficultyShiftChance)
+        float roll = rand / 100;
+        if (roll < difficultyShiftChance)
         {
             for (int i = 0; i < DifficultyChance.Count; i++)
             {
@@ -203,7 +203,7 @@ public class EnvironmentSpawnManager : MonoBehaviour
         patches[envirosPassed].myProxyTrigger.isRunning = true;
         // Integer division: the default of 2 gives 1, so each pass after the first drops the
         // oldest patch and spawns one new one.
-        float despawnCount = InitialSpawnCount / 2;
+        int despawnCount = InitialSpawnCount / 2;
 
         if (envirosPassed >= despawnCount)
         {
@@ -216,9 +216,9 @@ public class EnvironmentSpawnManager : MonoBehaviour
                 patches.RemoveAt(0);
             }
             // Shift by the number removed so envirosPassed still points at the running patch.
-            envirosPassed -= (int)despawnCount;
+            envirosPassed -= despawnCount;
 
-            SpawnLoop((int)despawnCount);
+            SpawnLoop(despawnCount);
         }
     }
 }

@@ -41,10 +41,10 @@ public class ProximityTrigger : MonoBehaviour
             // miss; a checkFreqency of 0 checks every frame.
             if (timer > checkFreqency)
             {
-                float d = Vector3.Distance(transform.position, ReferenceManager.instance.playerScript.transform.position);
+                float distance = Vector3.Distance(transform.position, ReferenceManager.instance.playerScript.transform.position);
                 if (isInverse == true)
                 {
-                    if (d > detectionDistance)
+                    if (distance > detectionDistance)
                     {
                         // Cleared before invoking so the event cannot fire twice; set isRunning
                         // back to true to re-arm it.
@@ -58,7 +58,7 @@ public class ProximityTrigger : MonoBehaviour
                 }
                 else
                 {
-                    if (d < detectionDistance)
+                    if (distance < detectionDistance)
                     {
                         isRunning = false;
                         onTriggeredEvent.Invoke();

@@ -47,11 +47,11 @@ public class Shop : MonoBehaviour
         ActivatePanelButtons(0);
 
 
-        // ActivatePanelButtons reads ItemScroller.CurrentIndex rather than p, so p only sets
-        // currentStoreInFocus.
-        ItemScroller.onPanelChanged.AddListener(delegate (int p)
+        // ActivatePanelButtons reads ItemScroller.CurrentIndex rather than panelIndex, so
+        // panelIndex only sets currentStoreInFocus.
+        ItemScroller.onPanelChanged.AddListener(delegate (int panelIndex)
         {
-            ActivatePanelButtons(p);
+            ActivatePanelButtons(panelIndex);
         });
 
         checkRandomButtonState();
@@ -94,9 +94,9 @@ public class Shop : MonoBehaviour
     /// Scroll indexes 0 and 1 show head panels, 2 shows bodies and 3 shows perks. Any other index
     /// only hides the buy buttons below.
     /// </summary>
-    private void ActivatePanelButtons(int cel)
+    private void ActivatePanelButtons(int panelIndex)
     {
-        currentStoreInFocus = cel;
+        currentStoreInFocus = panelIndex;
         if (ItemScroller.CurrentIndex == 0)
         {
             PowerUpDescriptionText.SetActive(false);
@@ -107,7 +107,7 @@ public class Shop : MonoBehaviour
             checkRandomButtonState();
             // BuyRandomButton is active only while the focused store still has a locked head
             // state; this overrides checkRandomButtonState just above.
-            BuyRandomButton.SetActive(checkIfAllUnlockedForStore(currentStoreInFocus));
+            BuyRandomButton.SetActive(hasLockedTileInStore(currentStoreInFocus));
             WatchVideoButton.SetActive(true);
             // PanelInList must hold at least two panels or this index throws.
             PanelInList[1].watchAdButton.SetActive(false);
@@ -122,7 +122,7 @@ public class Shop : MonoBehaviour
             PerksTitle.SetActive(false);
             BuyRandomButttonPerk.SetActive(false);
             checkRandomButtonState();
-            BuyRandomButton.SetActive(checkIfAllUnlockedForStore(currentStoreInFocus));
+            BuyRandomButton.SetActive(hasLockedTileInStore(currentStoreInFocus));
             WatchVideoButton.SetActive(true);
             UnlockTextPlate.SetActive(true);
             checkTotalHeadsUnlock(0);
@@ -154,7 +154,7 @@ public class Shop : MonoBehaviour
             UnlockTextPlate.SetActive(false);
             WatchVideoButton.SetActive(true);
         }
-        Debug.Log("" + (checkIfAllUnlockedForStore(currentStoreInFocus) + "unlocked"));
+        Debug.Log("" + (hasLockedTileInStore(currentStoreInFocus) + "unlocked"));
         // A direct-buy button is shown only after a tile is picked, so every page change hides it
         // again.
         BuyCoinsButton.SetActive(false);
@@ -196,29 +196,29 @@ public class Shop : MonoBehaviour
     {
         if (ReferenceManager.instance.currencyManager.GetCurrentCurrency() >= Constants.CoinPriceForRandomBuy)
         {
-            int _rand = Random.Range(0, PanelInList[currentStoreInFocus].Tiles.Count);
+            int randomTileIndex = Random.Range(0, PanelInList[currentStoreInFocus].Tiles.Count);
 
-            while (PanelInList[currentStoreInFocus].Tiles[_rand].isUnlocked == 1)
+            while (PanelInList[currentStoreInFocus].Tiles[randomTileIndex].isUnlocked == 1)
             {
-                _rand = Random.Range(0, PanelInList[currentStoreInFocus].Tiles.Count);
+                randomTileIndex = Random.Range(0, PanelInList[currentStoreInFocus].Tiles.Count);
             }
 
-            PanelInList[currentStoreInFocus].Tiles[_rand].unlockThisItem();
-            PanelInList[currentStoreInFocus].Tiles[_rand].SetThisAsCurrent();
+            PanelInList[currentStoreInFocus].Tiles[randomTileIndex].unlockThisItem();
+            PanelInList[currentStoreInFocus].Tiles[randomTileIndex].SetThisAsCurrent();
             // Coins are taken after the unlock, with no rollback if the unlock steps throw.
             ReferenceManager.instance.currencyManager.RemoveFromCurrency(Constants.CoinPriceForRandomBuy);
             ReferenceManager.instance.audioHandler.PlaySingleSoundEffect(ItemUnlockedSfx);
             MissionsScript _missionsScript = ReferenceManager.instance.uiManager.PanelsRerefences["Missions"].GetComponent<MissionsScript>();
             // IsColorMesh tiles are bodies; everything else counts as a head for the mission event
             // and the reveal animation.
-            if (!PanelInList[currentStoreInFocus].Tiles[_rand].IsColorMesh)
+            if (!PanelInList[currentStoreInFocus].Tiles[randomTileIndex].IsColorMesh)
             {
                 _missionsScript.OnItem.Invoke(true);
                 ItemTweener.isHead = true;
                 ItemTweener.isBody = false;
                 ItemTweener.isPerk = false;
             }
-            else if (PanelInList[currentStoreInFocus].Tiles[_rand].IsColorMesh)
+            else if (PanelInList[currentStoreInFocus].Tiles[randomTileIndex].IsColorMesh)
             {
                 _missionsScript.OnItem.Invoke(false);
                 ItemTweener.isBody = true;
@@ -352,46 +352,46 @@ public class Shop : MonoBehaviour
 
     private void checkRandomButtonState()
     {
-        var _state = CheckAllUnlocked();
-        Debug.Log("" + _state + "state");
-        BuyRandomButton.SetActive(_state);
+        var hasLockedTile = HasLockedTileInFocus();
+        Debug.Log("" + hasLockedTile + "state");
+        BuyRandomButton.SetActive(hasLockedTile);
     }
 
     /// <summary>
     /// Returns true while any tile in the given panel still has a head state of 0, meaning
     /// something is left to buy. It always reads the head state, even for the body panel.
     /// </summary>
-    private bool checkIfAllUnlockedForStore(int index)
+    private bool hasLockedTileInStore(int index)
     {
-        bool _state = false;
+        bool hasLockedTile = false;
         for (int i = 0; i < PanelInList[index].Tiles.Count; i++)
         {
             GameManager.instance.currentItemString = PanelInList[index].name + PanelInList[index].Tiles[i].myIndex.ToString();
 
             if (PreferenceManager.GetHeadState == 0)
             {
-                _state = true;
+                hasLockedTile = true;
             }
         }
 
-        return _state;
+        return hasLockedTile;
     }
 
     /// <summary>
     /// True while the focused panel holds a tile with isUnlocked == 0, using the in-memory flags
     /// rather than stored prefs.
     /// </summary>
-    private bool CheckAllUnlocked()
+    private bool HasLockedTileInFocus()
     {
-        bool _state = false;
+        bool hasLockedTile = false;
         for (int i = 0; i < PanelInList[currentStoreInFocus].Tiles.Count; i++)
         {
             if (PanelInList[currentStoreInFocus].Tiles[i].isUnlocked == 0)
             {
-                _state = true;
+                hasLockedTile = true;
             }
         }
 
-        return _state;
+        return hasLockedTile;
     }
 }

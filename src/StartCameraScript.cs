@@ -41,9 +41,9 @@ public class StartCameraScript : MonoBehaviour
             HeadStartSpawnPointsHandler spawnPointHandler = ReferenceManager.instance.environmentSpawnManager.lastSpawnedPatch.gameObject.GetComponent<HeadStartSpawnPointsHandler>();
             // The last spawned patch must carry a HeadStartSpawnPointsHandler with at least one
             // point, otherwise this index is out of range.
-            int randomPos = Random.Range(0, spawnPointHandler.SpawnPoints.Length);
+            int spawnPointIndex = Random.Range(0, spawnPointHandler.SpawnPoints.Length);
 
-            LeanTween.move(ReferenceManager.instance.playerScript.gameObject, spawnPointHandler.SpawnPoints[randomPos], HeadStartSpeed).setOnComplete(OnComplete).setEase(EaseType);
+            LeanTween.move(ReferenceManager.instance.playerScript.gameObject, spawnPointHandler.SpawnPoints[spawnPointIndex], HeadStartSpeed).setOnComplete(OnComplete).setEase(EaseType);
         }
         else
         {

@@ -71,9 +71,9 @@ public class UIManager : MonoBehaviour
         foreach (GameObject panel in Panels)
         {
             
-                var temp = Instantiate(panel, UICanvas.transform);
-            temp.SetActive (false);
-            PanelsRerefences.Add(temp.tag, temp);
+                var panelInstance = Instantiate(panel, UICanvas.transform);
+            panelInstance.SetActive (false);
+            PanelsRerefences.Add(panelInstance.tag, panelInstance);
         }
 
         rewardMainMenu = PanelsRerefences["MainMenu"].GetComponent<MainMenu>().dailyRewardMainMenu;
