@@ -29,7 +29,7 @@ public class AdDemo : MonoBehaviour
     }
     public void ShowRewardedVideo()
     {
-        adsManager.ShowRewardedVideoInterstitial(2);
+        adsManager.ShowRewardedVideoInterstitial(Constants.adRewardedVideoPlacementIndex);
     }
 
     public void ShowBanner()

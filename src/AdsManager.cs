@@ -178,9 +178,9 @@ public class AdsManager : MonoBehaviour
     /// <summary>
     /// Freezes game time while a full-screen ad is up.
     /// </summary>
-    void OnAWillShow(TDAdEvent e)
+    void OnAdWillShow(TDAdEvent e)
     {
-        print("HH: ********* OnAWillShow **********");
+        print("HH: ********* OnAdWillShow **********");
         ReferenceManager.instance.audioHandler.StopSound();
 
         for (int a = 0; a < AdPlacements.Length; a++)
@@ -425,8 +425,7 @@ public class AdsManager : MonoBehaviour
 
     public void LoadMoreApps()
     {
-        TDMoreAppsConfig config1 = new TDMoreAppsConfig();
-        AdManager.LoadMoreAppsWithConfig(config1);
+        AdManager.LoadMoreAppsWithConfig(new TDMoreAppsConfig());
     }
 
     public void ShowMoreApps()
@@ -513,9 +512,9 @@ public class AdsManager : MonoBehaviour
     // Device Screen 
     public bool IsPhone()
     {
-        float screenWidth = Screen.width / Screen.dpi;
-        float screenHeight = Screen.height / Screen.dpi;
-        float diagonalInches = Mathf.Sqrt(Mathf.Pow(screenWidth, 2) + Mathf.Pow(screenHeight, 2));
+        float widthInches = Screen.width / Screen.dpi;
+        float heightInches = Screen.height / Screen.dpi;
+        float diagonalInches = Mathf.Sqrt(Mathf.Pow(widthInches, 2) + Mathf.Pow(heightInches, 2));
         Debug.Log("Getting device inches: " + diagonalInches);
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {

@@ -28,7 +28,7 @@ public class AudioHandler : MonoBehaviour
     bool hasSfxCached;
     UnityEvent onSfxDone = new UnityEvent();
     List<KeyValuePair<AudioSource, UnityEvent>> extraSfxAndEvents = new List<KeyValuePair<AudioSource, UnityEvent>>();
-    float minOri, maxOri;
+    float savedMinPitch, savedMaxPitch;
     bool pitchModOverridden;
 
     private void Start ()
@@ -93,8 +93,8 @@ public class AudioHandler : MonoBehaviour
         // An override not yet used by ModPitch already holds the saved range.
         if (!pitchModOverridden)
         {
-            minOri = minRandomPitchVal;
-            maxOri = maxRandomPitchVal;
+            savedMinPitch = minRandomPitchVal;
+            savedMaxPitch = maxRandomPitchVal;
         }
 
         minRandomPitchVal = min;
@@ -107,26 +107,26 @@ public class AudioHandler : MonoBehaviour
     {
       
         s.pitch = 1.0f;
-        // Pitch is 1 shifted up or down by val. For example, range 0.05–0.1 gives 0.9–0.95 or
-        // 1.05–1.1.
-        var val = UnityEngine.Random.Range(minRandomPitchVal, maxRandomPitchVal);
+        // Pitch is 1 shifted up or down by pitchOffset. For example, range 0.05–0.1 gives 0.9–0.95
+        // or 1.05–1.1.
+        var pitchOffset = UnityEngine.Random.Range(minRandomPitchVal, maxRandomPitchVal);
         // The int overload excludes 1000, so coin is 1–999, and 499 of those values raise the
         // pitch.
         var coin = UnityEngine.Random.Range(1, 1000);
         if (coin > 500)
         {
-            s.pitch += val;
+            s.pitch += pitchOffset;
         }
         else
         {
-            s.pitch -= val;
+            s.pitch -= pitchOffset;
         }
   
 
         if(pitchModOverridden)
         {
-            minRandomPitchVal = minOri;
-            maxRandomPitchVal = maxOri;
+            minRandomPitchVal = savedMinPitch;
+            maxRandomPitchVal = savedMaxPitch;
 
             pitchModOverridden = false;
         }

@@ -3,8 +3,8 @@ using UnityEngine;
 public class InputHandler : MonoBehaviour
 {
     public GameObject TapParticles;
-    Vector3 wordPos;
-    GameObject par;
+    Vector3 worldPos;
+    GameObject pooledTapParticles;
     public float TapParticleDuration = 2f;
     // Use this for initialization
     void Start()
@@ -65,8 +65,8 @@ public class InputHandler : MonoBehaviour
         // tracked after spawning.
         if (Physics.Raycast(ray, out hit, 10000))
         {
-            wordPos = hit.point;
-            GameObject obj = Instantiate(TapParticles, wordPos, Quaternion.identity);
+            worldPos = hit.point;
+            Instantiate(TapParticles, worldPos, Quaternion.identity);
         }
     }
     /// <summary>
@@ -74,14 +74,14 @@ public class InputHandler : MonoBehaviour
     /// </summary>
     private void SpawnTapParticles()
     {
-        par = Instantiate(TapParticles);
-        par.SetActive(false);
+        pooledTapParticles = Instantiate(TapParticles);
+        pooledTapParticles.SetActive(false);
     }
 
     private void ActivateTapParticles(Vector3 tapPosition)
     {
-        par.transform.position = tapPosition;
-        par.SetActive(true);
+        pooledTapParticles.transform.position = tapPosition;
+        pooledTapParticles.SetActive(true);
 
         // Disabled after TapParticleDuration; the pooled object must exist before this is called.
         Invoke("DeactivateTapParticles", TapParticleDuration);
@@ -89,6 +89,6 @@ public class InputHandler : MonoBehaviour
 
     private void DeactivateTapParticles()
     {
-        par.SetActive(false);
+        pooledTapParticles.SetActive(false);
     }
 }

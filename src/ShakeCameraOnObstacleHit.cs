@@ -15,6 +15,6 @@ public class ShakeCameraOnOstacleHit : MonoBehaviour
     void Start()
     {
         // Shakes only when the bool is true; the three numbers are passed on to Shake unchanged.
-        OnGroundHit.AddListener(obs => { if (obs) { ReferenceManager.instance.playerCameraFolllow._ChildCamera.Shake(0.15f, 0.25f, 0.75f); } });
+        OnGroundHit.AddListener(canShakeCamera => { if (canShakeCamera) { ReferenceManager.instance.playerCameraFolllow._ChildCamera.Shake(0.15f, 0.25f, 0.75f); } });
     }
 }
