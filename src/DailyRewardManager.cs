@@ -59,12 +59,12 @@ public class DailyRewardManager : MonoBehaviour
 
     public void RewardCheck()
     {
-        string GetTimeString = PreferenceManager.getRewardTime;
+        string storedTime = PreferenceManager.getRewardTime;
         // This parses a stored string. An empty or bad value throws here.
-        long GetBinary = System.Convert.ToInt64(GetTimeString);
-        System.DateTime GetTime = System.DateTime.FromBinary(GetBinary);
-        System.DateTime CompareTime = System.DateTime.Now;
-        difference = CompareTime.Subtract(GetTime);
+        long storedBinary = System.Convert.ToInt64(storedTime);
+        System.DateTime lastClaimTime = System.DateTime.FromBinary(storedBinary);
+        System.DateTime now = System.DateTime.Now;
+        difference = now.Subtract(lastClaimTime);
         remainingMinutes = Constants.totalMinutesForReward - ((int)difference.TotalMinutes);
 
         // Any gap of a full day or more also counts as ready, which covers a clock set backwards
@@ -126,8 +126,8 @@ public class DailyRewardManager : MonoBehaviour
                 ReferenceManager.instance.uiManager.rewardMainMenu.SetRewardClaimed();
             }
 
-            string GetTime = System.DateTime.Now.ToBinary().ToString();
-            PreferenceManager.getRewardTime = GetTime;
+            string nowBinary = System.DateTime.Now.ToBinary().ToString();
+            PreferenceManager.getRewardTime = nowBinary;
             ReferenceManager.instance.uiManager.ActivatePanel("Reward");
             ReferenceManager.instance.uiManager.PanelsRerefences["Reward"].GetComponent<RewardScreen>().CoinsPlaceHolder.text = "+" + Constants.CurrencyForDailyReward;
             ReferenceManager.instance.currencyManager.AddToCurrency(Constants.CurrencyForDailyReward);

@@ -125,7 +125,7 @@ public class HUD : MonoBehaviour
 		}
 
 		// The fill is missionCount / TargetValue. Only exactly 1 counts as complete, e.g. 25/25.
-		float fill = (float)missionCount / (float)TargetValue;
+		float fill = (float)missionCount / TargetValue;
 		MissionSlider.value = fill;
 
 		// A completed mission pays GemsAmountPerMission into the HUD, the wallet, the session

@@ -30,360 +30,360 @@ public class MissionObject : MonoBehaviour
         // or 2, leaves the row as the prefab set it.
         if (MissionNumber == 0)
         {
-            if (PreferenceManager.GetMissionOne == 1)
+            if (PreferenceManager.GetMissionOne == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionOne == 2)
+            else if (PreferenceManager.GetMissionOne == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionOne == 0)
+            else if (PreferenceManager.GetMissionOne == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 1)
         {
-            if (PreferenceManager.GetMissionTwo == 1)
+            if (PreferenceManager.GetMissionTwo == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionTwo == 2)
+            else if (PreferenceManager.GetMissionTwo == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionTwo == 0)
+            else if (PreferenceManager.GetMissionTwo == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 2)
         {
-            if (PreferenceManager.GetMissionThree == 1)
+            if (PreferenceManager.GetMissionThree == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionThree == 2)
+            else if (PreferenceManager.GetMissionThree == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionThree == 0)
+            else if (PreferenceManager.GetMissionThree == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 3)
         {
-            if (PreferenceManager.GetMissionFour == 1)
+            if (PreferenceManager.GetMissionFour == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionFour == 2)
+            else if (PreferenceManager.GetMissionFour == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionFour == 0)
+            else if (PreferenceManager.GetMissionFour == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 4)
         {
-            if (PreferenceManager.GetMissionFive == 1)
+            if (PreferenceManager.GetMissionFive == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionFive == 2)
+            else if (PreferenceManager.GetMissionFive == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionFive == 0)
+            else if (PreferenceManager.GetMissionFive == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 5)
         {
-            if (PreferenceManager.GetMissionSix == 1)
+            if (PreferenceManager.GetMissionSix == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionSix == 2)
+            else if (PreferenceManager.GetMissionSix == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionSix == 0)
+            else if (PreferenceManager.GetMissionSix == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 6)
         {
-            if (PreferenceManager.GetMissionSeven == 1)
+            if (PreferenceManager.GetMissionSeven == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionSeven == 2)
+            else if (PreferenceManager.GetMissionSeven == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionSeven == 0)
+            else if (PreferenceManager.GetMissionSeven == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 7)
         {
-            if (PreferenceManager.GetMissionEight == 1)
+            if (PreferenceManager.GetMissionEight == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionEight == 2)
+            else if (PreferenceManager.GetMissionEight == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionEight == 0)
+            else if (PreferenceManager.GetMissionEight == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 8)
         {
-            if (PreferenceManager.GetMissionNine == 1)
+            if (PreferenceManager.GetMissionNine == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionNine == 2)
+            else if (PreferenceManager.GetMissionNine == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionNine == 0)
+            else if (PreferenceManager.GetMissionNine == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 9)
         {
-            if (PreferenceManager.GetMissionTen == 1)
+            if (PreferenceManager.GetMissionTen == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionTen == 2)
+            else if (PreferenceManager.GetMissionTen == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionTen == 0)
+            else if (PreferenceManager.GetMissionTen == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 10)
         {
-            if (PreferenceManager.GetMissionEleven == 1)
+            if (PreferenceManager.GetMissionEleven == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionEleven == 2)
+            else if (PreferenceManager.GetMissionEleven == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionEleven == 0)
+            else if (PreferenceManager.GetMissionEleven == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 11)
         {
-            if (PreferenceManager.GetMissionTwelve == 1)
+            if (PreferenceManager.GetMissionTwelve == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionTwelve == 2)
+            else if (PreferenceManager.GetMissionTwelve == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionTwelve == 0)
+            else if (PreferenceManager.GetMissionTwelve == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 12)
         {
-            if (PreferenceManager.GetMissionThirteen == 1)
+            if (PreferenceManager.GetMissionThirteen == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionThirteen == 2)
+            else if (PreferenceManager.GetMissionThirteen == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionThirteen == 0)
+            else if (PreferenceManager.GetMissionThirteen == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 13)
         {
-            if (PreferenceManager.GetMissionFourteen == 1)
+            if (PreferenceManager.GetMissionFourteen == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionFourteen == 2)
+            else if (PreferenceManager.GetMissionFourteen == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionFourteen == 0)
+            else if (PreferenceManager.GetMissionFourteen == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 14)
         {
-            if (PreferenceManager.GetMissionFifteen == 1)
+            if (PreferenceManager.GetMissionFifteen == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionFifteen == 2)
+            else if (PreferenceManager.GetMissionFifteen == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionFifteen == 0)
+            else if (PreferenceManager.GetMissionFifteen == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 15)
         {
-            if (PreferenceManager.GetMissionSixteen == 1)
+            if (PreferenceManager.GetMissionSixteen == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionSixteen == 2)
+            else if (PreferenceManager.GetMissionSixteen == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionSixteen == 0)
+            else if (PreferenceManager.GetMissionSixteen == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 16)
         {
-            if (PreferenceManager.GetMissionSeventeen == 1)
+            if (PreferenceManager.GetMissionSeventeen == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionSeventeen == 2)
+            else if (PreferenceManager.GetMissionSeventeen == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionSeventeen == 0)
+            else if (PreferenceManager.GetMissionSeventeen == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 17)
         {
-            if (PreferenceManager.GetMissionEighteen == 1)
+            if (PreferenceManager.GetMissionEighteen == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionEighteen == 2)
+            else if (PreferenceManager.GetMissionEighteen == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionEighteen == 0)
+            else if (PreferenceManager.GetMissionEighteen == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 18)
         {
-            if (PreferenceManager.GetMissionNinteen == 1)
+            if (PreferenceManager.GetMissionNinteen == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionNinteen == 2)
+            else if (PreferenceManager.GetMissionNinteen == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionNinteen == 0)
+            else if (PreferenceManager.GetMissionNinteen == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 19)
         {
-            if (PreferenceManager.GetMissionTwenty == 1)
+            if (PreferenceManager.GetMissionTwenty == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionTwenty == 2)
+            else if (PreferenceManager.GetMissionTwenty == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionTwenty == 0)
+            else if (PreferenceManager.GetMissionTwenty == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 20)
         {
-            if (PreferenceManager.GetMissionTwentyOne == 1)
+            if (PreferenceManager.GetMissionTwentyOne == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionTwentyOne == 2)
+            else if (PreferenceManager.GetMissionTwentyOne == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionTwentyOne == 0)
+            else if (PreferenceManager.GetMissionTwentyOne == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 21)
         {
-            if (PreferenceManager.GetMissionTwentyTwo == 1)
+            if (PreferenceManager.GetMissionTwentyTwo == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionTwentyTwo == 2)
+            else if (PreferenceManager.GetMissionTwentyTwo == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionTwentyTwo == 0)
+            else if (PreferenceManager.GetMissionTwentyTwo == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 22)
         {
-            if (PreferenceManager.GetMissionTwentyThree == 1)
+            if (PreferenceManager.GetMissionTwentyThree == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionTwentyThree == 2)
+            else if (PreferenceManager.GetMissionTwentyThree == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionTwentyThree == 0)
+            else if (PreferenceManager.GetMissionTwentyThree == Constants.Locked)
             {
                 SetLocked();
             }
         }
         else if (MissionNumber == 23)
         {
-            if (PreferenceManager.GetMissionTwentyFour == 1)
+            if (PreferenceManager.GetMissionTwentyFour == Constants.Unlocked)
             {
                 SetUnlocked();
             }
-            else if (PreferenceManager.GetMissionTwentyFour == 2)
+            else if (PreferenceManager.GetMissionTwentyFour == Constants.Activated)
             {
                 SetActivated();
             }
-            else if (PreferenceManager.GetMissionTwentyFour == 0)
+            else if (PreferenceManager.GetMissionTwentyFour == Constants.Locked)
             {
                 SetLocked();
             }

@@ -87,8 +87,8 @@ public class MissionsScript : MonoBehaviour
     {
         if (scoreCount >= amount) 
         {
-            CheckMissionsStatus(missionNumber, Constants.Unlocked);
-            CheckIfNextMissionIsUnlock(missionNumber);
+            SetMissionsStatus(missionNumber, Constants.Unlocked);
+            ActivateNextLockedMission(missionNumber);
             // Messages is indexed by mission number, so it must have an entry for every mission
             // number passed in.
             ReferenceManager.instance.uiManager.PanelsRerefences["MissionNotifier"].GetComponent<MissionNotifier>().TweenInNotifier(Messages[missionNumber].Message, MissionReward);
@@ -103,7 +103,7 @@ public class MissionsScript : MonoBehaviour
     /// Adds the mission to the shuffle candidates when its persisted state is Locked. Numbers
     /// outside 0 to 23 add nothing.
     /// </summary>
-    private void GetMissionsStatus(int missionNumber)
+    private void AddIfLocked(int missionNumber)
     {
         if (missionNumber == 0) 
         {
@@ -311,7 +311,7 @@ public class MissionsScript : MonoBehaviour
     /// Writes state into the persisted slot for missionNumber. Only 0 to 23 are mapped; any other
     /// number is ignored without error.
     /// </summary>
-    private void CheckMissionsStatus(int missionNumber, int state)
+    private void SetMissionsStatus(int missionNumber, int state)
     {
         if (missionNumber == 0)
         {
@@ -418,7 +418,7 @@ public class MissionsScript : MonoBehaviour
     /// Makes the first locked mission after missionNumber current and Activated. If none remains,
     /// the current mission stays unchanged.
     /// </summary>
-    private void CheckIfNextMissionIsUnlock(int missionNumber)
+    private void ActivateNextLockedMission(int missionNumber)
     {
         int nextMission = missionNumber + 1;
         for (int b = nextMission; b < Missions.Length; b++)
@@ -430,7 +430,7 @@ public class MissionsScript : MonoBehaviour
                 // MissionNumber must equal its index in Missions.
                 PreferenceManager.GetCurrentMission = Missions[b].MissionNumber;
                
-                CheckMissionsStatus(PreferenceManager.GetCurrentMission, Constants.Activated);
+                SetMissionsStatus(PreferenceManager.GetCurrentMission, Constants.Activated);
                 Missions[PreferenceManager.GetCurrentMission].SetActivated();
                 break;
             }
@@ -443,8 +443,8 @@ public class MissionsScript : MonoBehaviour
     {
         if (PreferenceManager.GetGamePlayedCount >= noOfTimes)
         {
-            CheckMissionsStatus(missionNumber, Constants.Unlocked);
-            CheckIfNextMissionIsUnlock(missionNumber);
+            SetMissionsStatus(missionNumber, Constants.Unlocked);
+            ActivateNextLockedMission(missionNumber);
             ReferenceManager.instance.uiManager.PanelsRerefences["MissionNotifier"].GetComponent<MissionNotifier>().TweenInNotifier(Messages[missionNumber].Message, MissionReward);
             ReferenceManager.instance.uiManager.PanelsRerefences["MissionNotifier"].SetActive(true);
             ReferenceManager.instance.currencyManager.AddToCurrency(MissionReward);
@@ -458,8 +458,8 @@ public class MissionsScript : MonoBehaviour
     {
         if (ReferenceManager.instance.currencyManager.currencyInOneSession >= coins)
         {
-            CheckMissionsStatus(missionNumber, Constants.Unlocked);
-            CheckIfNextMissionIsUnlock(missionNumber);
+            SetMissionsStatus(missionNumber, Constants.Unlocked);
+            ActivateNextLockedMission(missionNumber);
             ReferenceManager.instance.uiManager.PanelsRerefences["MissionNotifier"].GetComponent<MissionNotifier>().TweenInNotifier(Messages[missionNumber].Message, MissionReward);            
             ReferenceManager.instance.uiManager.PanelsRerefences["MissionNotifier"].SetActive(true);
             ReferenceManager.instance.currencyManager.AddToCurrency(MissionReward);
@@ -475,8 +475,8 @@ public class MissionsScript : MonoBehaviour
         if (PreferenceManager.GetUnlockedHeads >= value)
         {
             Debug.Log("heads " + PreferenceManager.GetUnlockedHeads);
-            CheckMissionsStatus(missionNumber, Constants.Unlocked);
-            CheckIfNextMissionIsUnlock(missionNumber);
+            SetMissionsStatus(missionNumber, Constants.Unlocked);
+            ActivateNextLockedMission(missionNumber);
             ReferenceManager.instance.uiManager.PanelsRerefences["MissionNotifier"].GetComponent<MissionNotifier>().TweenInNotifier(Messages[missionNumber].Message, MissionReward);
             ReferenceManager.instance.uiManager.PanelsRerefences["MissionNotifier"].SetActive(true);
             ReferenceManager.instance.currencyManager.AddToCurrency(MissionReward);
@@ -489,7 +489,7 @@ public class MissionsScript : MonoBehaviour
     {
         if (PreferenceManager.GetUnlockedHeads >= value)
         {
-            CheckMissionsStatus(missionNumber, Constants.Unlocked);
+            SetMissionsStatus(missionNumber, Constants.Unlocked);
             ReferenceManager.instance.uiManager.PanelsRerefences["MissionNotifier"].GetComponent<MissionNotifier>().TweenInNotifier(Messages[missionNumber].Message, MissionReward);
             ReferenceManager.instance.uiManager.PanelsRerefences["MissionNotifier"].SetActive(true);
             ReferenceManager.instance.currencyManager.AddToCurrency(MissionReward);
@@ -502,7 +502,7 @@ public class MissionsScript : MonoBehaviour
     {
         if (PreferenceManager.GetUnlockedBodies >= value)
         {
-            CheckMissionsStatus(missionNumber, Constants.Unlocked);
+            SetMissionsStatus(missionNumber, Constants.Unlocked);
             ReferenceManager.instance.uiManager.PanelsRerefences["MissionNotifier"].GetComponent<MissionNotifier>().TweenInNotifier(Messages[missionNumber].Message, MissionReward);
             ReferenceManager.instance.uiManager.PanelsRerefences["MissionNotifier"].SetActive(true);
             ReferenceManager.instance.currencyManager.AddToCurrency(MissionReward);
@@ -515,8 +515,8 @@ public class MissionsScript : MonoBehaviour
     {
         if (PreferenceManager.GetUnlockedBodies >= value)
         {
-            CheckMissionsStatus(missionNumber, Constants.Unlocked);
-            CheckIfNextMissionIsUnlock(missionNumber);
+            SetMissionsStatus(missionNumber, Constants.Unlocked);
+            ActivateNextLockedMission(missionNumber);
             ReferenceManager.instance.uiManager.PanelsRerefences["MissionNotifier"].GetComponent<MissionNotifier>().TweenInNotifier(Messages[missionNumber].Message, MissionReward);
             ReferenceManager.instance.uiManager.PanelsRerefences["MissionNotifier"].SetActive(true);
             ReferenceManager.instance.currencyManager.AddToCurrency(MissionReward);
@@ -529,8 +529,8 @@ public class MissionsScript : MonoBehaviour
     {
         if (PreferenceManager.GetUnlockedPerks == value)
         {
-            CheckMissionsStatus(missionNumber, Constants.Unlocked);
-            CheckIfNextMissionIsUnlock(missionNumber);
+            SetMissionsStatus(missionNumber, Constants.Unlocked);
+            ActivateNextLockedMission(missionNumber);
         ReferenceManager.instance.uiManager.PanelsRerefences["MissionNotifier"].GetComponent<MissionNotifier>().TweenInNotifier(Messages[missionNumber].Message, MissionReward);
         ReferenceManager.instance.uiManager.PanelsRerefences["MissionNotifier"].SetActive(true);
         ReferenceManager.instance.currencyManager.AddToCurrency(MissionReward);
@@ -583,7 +583,7 @@ public class MissionsScript : MonoBehaviour
     {
         for (int a = 0; a < Missions.Length; a++)
         {
-            GetMissionsStatus(a);
+            AddIfLocked(a);
         }
         if (LockedMissionNumber.Count == 0)
         {
@@ -594,7 +594,7 @@ public class MissionsScript : MonoBehaviour
             Debug.Log(LockedMissionNumber[a] + "missionnumnbr");
         }
         Debug.Log("Current Mission" + PreferenceManager.GetCurrentMission);
-        CheckMissionsStatus(PreferenceManager.GetCurrentMission, Constants.Locked);
+        SetMissionsStatus(PreferenceManager.GetCurrentMission, Constants.Locked);
         Missions[PreferenceManager.GetCurrentMission].SetLocked();
 
         // The integer overload excludes the maximum, giving an index from 0 to Count - 1.
@@ -602,7 +602,7 @@ public class MissionsScript : MonoBehaviour
         Debug.Log("rand" + rand);
         PreferenceManager.GetCurrentMission = LockedMissionNumber[rand];
         Debug.Log("Current Mission aftr" + PreferenceManager.GetCurrentMission);
-        CheckMissionsStatus(PreferenceManager.GetCurrentMission, Constants.Activated);
+        SetMissionsStatus(PreferenceManager.GetCurrentMission, Constants.Activated);
         Missions[PreferenceManager.GetCurrentMission].SetActivated();
         SetScrollerPosition(Missions[PreferenceManager.GetCurrentMission].gameObject.GetComponent<RectTransform>());
         // Both lists are rebuilt on every shuffle, so clearing them stops candidates from doubling
