@@ -25,8 +25,8 @@ public class Constants
     }
 
     /// <summary>
-    /// The values 1 to 5 are the integers passed to ConditionalHideAttribute in Obstacle, so
-    /// reordering this enum changes which fields are shown.
+    /// The values 1 to 5 are the integers that ConditionalHideAttribute compares in Obstacle and
+    /// TutorialObstacle.
     /// </summary>
     public enum ObstacleType
     {

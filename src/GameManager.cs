@@ -65,7 +65,7 @@ public class GameManager : MonoBehaviour
     public void SetNewShuriken(int index)
     {
         PreferenceManager.GetCurrentHead = index;
-        currentShuriken = (int)index;
+        currentShuriken = index;
         if (OnHeadUpdated != null)
         {
             OnHeadUpdated(index);
@@ -75,7 +75,7 @@ public class GameManager : MonoBehaviour
     public void SetNewBodyMesh(int index)
     {
         PreferenceManager.GetCurrentBodyMesh = index;
-        currentBodyMesh = (int)index;
+        currentBodyMesh = index;
         if (OnBodyMeshUpdated != null)
         {
             OnBodyMeshUpdated(index);
@@ -113,7 +113,7 @@ public class GameManager : MonoBehaviour
 
     public void MoveSlower()
     {
-        ReferenceManager.instance.playerScript.maxSpeed = 2.5f;
+        ReferenceManager.instance.playerScript.maxSpeed = Constants.MoveSlowerSpeed;
     }
 
 

@@ -13,15 +13,15 @@ public class Obstacle : MonoBehaviour
     public Vector3 positionToReach;
     public float TimeToMove = 0.2f;
     public LeanTweenType tweenType = LeanTweenType.linear;
-    [ConditionalHideAttribute("obstacleType", true, 4)]
+    [ConditionalHideAttribute("obstacleType", true, (int)Constants.ObstacleType.Animator)]
     public Animator animatorComponent;
-    [ConditionalHideAttribute("obstacleType", true, 3)]
+    [ConditionalHideAttribute("obstacleType", true, (int)Constants.ObstacleType.Rotator)]
     public float RotateSpeed = 5f;
-    [ConditionalHideAttribute("obstacleType", true, 5)]
+    [ConditionalHideAttribute("obstacleType", true, (int)Constants.ObstacleType.PathChanger)]
     public float resetAngle;
-    [ConditionalHideAttribute("obstacleType", true, 5)]
+    [ConditionalHideAttribute("obstacleType", true, (int)Constants.ObstacleType.PathChanger)]
     public float RotateSpeedForAngle = 5f;
-    [ConditionalHideAttribute("obstacleType", true, 5)]
+    [ConditionalHideAttribute("obstacleType", true, (int)Constants.ObstacleType.PathChanger)]
     public float AngleToChange = -50f;
     public GameObject targetParent;
 

@@ -5,7 +5,7 @@ public class ObstacleActivator : MonoBehaviour
     public Obstacle myObstacle;
 
     AudioSource obsSource;
-    AudioHandler ObstacleSfx;
+    AudioHandler audioHandler;
 
     /// <summary>
     /// Highlights the obstacle when the player enters its trigger; the sound plays only if sound is
@@ -35,8 +35,8 @@ public class ObstacleActivator : MonoBehaviour
             obsSource = obstacle.gameObject.AddComponent<AudioSource>();
             obsSource.playOnAwake = false;
 
-            ObstacleSfx = ReferenceManager.instance.audioHandler;
-            obsSource.clip = ObstacleSfx.RotatorObstacleSfx;
+            audioHandler = ReferenceManager.instance.audioHandler;
+            obsSource.clip = audioHandler.RotatorObstacleSfx;
             obsSource.Play();
         }
         else

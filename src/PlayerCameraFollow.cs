@@ -101,8 +101,7 @@ public class PlayerCameraFollow : MonoBehaviour
             // The Lerp factor is Smoothness times the frame time, so at Smoothness 5 and 60 fps
             // the camera covers about 8% of the remaining gap each frame; a factor above 1
             // overshoots.
-            Vector3 followVector = Vector3.Lerp(transform.position, desiredPosition, Smoothness * Time.deltaTime);
-            transform.position = followVector;
+            transform.position = Vector3.Lerp(transform.position, desiredPosition, Smoothness * Time.deltaTime);
         }
     }
 
@@ -136,16 +135,14 @@ public class PlayerCameraFollow : MonoBehaviour
     /// </summary>
     public void SetCameraPosition()
     {
-        Vector3 v = new Vector3(Mathf.Clamp(transform.position.x, MinimumHorizontalX, MaximumHorizontalX),
+        transform.position = new Vector3(Mathf.Clamp(transform.position.x, MinimumHorizontalX, MaximumHorizontalX),
             Mathf.Clamp(transform.position.y, MinimumVerticalY, MaximumVerticalY),
         Mathf.Clamp(transform.position.z, MinimumVerticalZ, MaximumVerticalZ));
-        transform.position = v;
     }
 
     public void SetCameraRotation()
     {
-        Quaternion q = Quaternion.Euler(RotationX, RotationY, Rotationz);
-        transform.rotation = q;
+        transform.rotation = Quaternion.Euler(RotationX, RotationY, Rotationz);
     }
 
     float GetDistance()

@@ -9,12 +9,12 @@ public class TutorialObstacle : MonoBehaviour
 {
     [Header("Obstacle Settings")]
     public Constants.ObstacleType obstacleType;
-    [ConditionalHide("obstacleType", true, 3)]
+    [ConditionalHide("obstacleType", true, (int)Constants.ObstacleType.Rotator)]
     public float RotateSpeed = 5f;
     public Vector3 positionToReach;
     public float TimeToMove = 0.2f;
     public LeanTweenType tweenType = LeanTweenType.linear;
-    [ConditionalHide("obstacleType", true, 4)]
+    [ConditionalHide("obstacleType", true, (int)Constants.ObstacleType.Animator)]
     public Animator animatorComponent;
     public GameObject targetParent;
     public Renderer renderForEye;

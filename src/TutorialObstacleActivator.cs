@@ -6,7 +6,7 @@ public class TutorialObstacleActivator : MonoBehaviour
 {
     public TutorialObstacle myObstacle;
     AudioSource obsSource;
-    AudioHandler ObstacleSfx;
+    AudioHandler audioHandler;
 
 
     /// <summary>
@@ -38,8 +38,8 @@ public class TutorialObstacleActivator : MonoBehaviour
         {
             obsSource = obstacle.gameObject.AddComponent<AudioSource>();
             obsSource.playOnAwake = false;
-            ObstacleSfx = ReferenceManager.instance.audioHandler;
-            obsSource.clip = ObstacleSfx.RotatorObstacleSfx;
+            audioHandler = ReferenceManager.instance.audioHandler;
+            obsSource.clip = audioHandler.RotatorObstacleSfx;
             obsSource.Play();
         }
         else

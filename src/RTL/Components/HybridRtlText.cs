@@ -39,7 +39,7 @@ namespace RTL.Components
                 if (lines == null)
                     return null;
 
-                var mrt = string.Empty;
+                var joinedText = string.Empty;
 
                 for (var i = 0; i < lines.Count; ++i)
                 {
@@ -54,19 +54,19 @@ namespace RTL.Components
                         var length = lines[i + 1].startCharIdx - lines[i].startCharIdx;
 
                         //adding to overall text
-                        mrt += fullText.Substring(startCharIndex, length);
+                        joinedText += fullText.Substring(startCharIndex, length);
 
                         //add line ending if needed
-                        if (mrt.Length > 0 && mrt[mrt.Length - 1] != '\n' && mrt[mrt.Length - 1] != '\r')
-                            mrt += LineEnding;
+                        if (joinedText.Length > 0 && joinedText[joinedText.Length - 1] != '\n' && joinedText[joinedText.Length - 1] != '\r')
+                            joinedText += LineEnding;
                     }
                     else
                     {
                         //for the last line, the text is the rest of the text after the start character
-                        mrt += fullText.Substring(lines[i].startCharIdx);
+                        joinedText += fullText.Substring(lines[i].startCharIdx);
                     }
                 }
-                return mrt.RtlFix();
+                return joinedText.RtlFix();
             }
 
             // The value is stored unchanged; fixing happens only on read.
