@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>The menu jobs: shop, store, settings, game stats, daily reward, fire ruby bar and the back button.</summary>
+/// <summary>The menu: shop, store, settings, game stats, daily reward, fire ruby bar and the back button.</summary>
 public class MenuTests : GameTest
 {
     static int Coins { get { return PreferenceManager.GetCurrency; } }

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Missions and perks (jobs 7 and 9).</summary>
+/// <summary>Missions and perks.</summary>
 public class ProgressTests : GameTest
 {
     static readonly Action NoTutorial = () => PreferenceManager.GetTutorialState = 0;

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The run and what ends it: jobs 2-6, 22 and the forced ads on lose screens.</summary>
+/// <summary>The run and what ends it, and the forced ads on lose screens.</summary>
 public class RunTests : GameTest
 {
     static readonly Action NoTutorial = () => PreferenceManager.GetTutorialState = 0;

@@ -7,7 +7,7 @@ using Tapdaq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Ads, cross-promo, leaderboard, analytics, right-to-left text and prompts (jobs 15-19, 21).</summary>
+/// <summary>Ads, cross-promo, leaderboard, analytics, right-to-left text and prompts.</summary>
 public class ServiceTests : GameTest
 {
     static string Remote(string videos = "https://example.com/promo.mp4")
